@@ -1,0 +1,69 @@
+using UnityEngine;
+
+//------------------------------------------------------------------------------
+
+namespace TCar
+{
+    /// <summary>
+    /// Owns all pedestrians. Bus flags are refreshed once per frame, before any guy reads them.
+    /// </summary>
+    public class CrowdControl : MonoBehaviour
+    {
+        public SceneController      sc;
+        public GuyControl[]         guys;
+        /// <summary>
+        /// GuysBusTrip is a struct. updateFlags mutates it in place through this field, so a local
+        /// copy would keep stale flags.
+        /// </summary>
+        public GuysBusTrip          trip = new GuysBusTrip();
+
+        //--------------------------------------------------------------
+
+        public CrowdControl() {}
+        
+        //--------------------------------------------------------------
+
+        public void start() 
+        { 
+            setupGuys();
+            // guys
+            trip.init(sc);
+        }
+
+        //--------------------------------------------------------------
+
+        public void updateFrame()
+        { 
+            // guys
+            trip.updateFlags();
+            // update all
+            foreach (GuyControl guy in guys)
+                guy.updateFrame();
+        }
+
+        //--------------------------------------------------------------
+        
+        private void setupGuys()
+        {
+            // Fahrgäste
+            Transform q0 = GameObject.Find("Crowd/Guys").transform;
+            // Both roots must exist, or .transform throws.
+            Transform q1 = GameObject.Find("Crowd/Goals").transform;
+            guys = new GuyControl[q0.childCount];
+            for (int i = 0; i < q0.childCount; ++i)
+            {
+                // load external head, body and eye textures randomly
+                GuyControl guyTex = PeopleCon.Load(q0.GetChild(i).gameObject.GetComponent<GuyControl>());
+                // clone esd gobs
+                guys[i] = guyTex; 
+                // The pointer is assigned before start. goal.init resets go but leaves pointer
+                // untouched.
+                guys[i].router.goal.pointer = PeopleCon.newPointer(i, q1);
+                // start sets story to Nothing, so startStory must come after it.
+                guys[i].start(sc, this); 
+                // Toggle in Editor: State Betreten der Szene
+                guys[i].startStory(GuyStory.BusTrip); 
+            }
+        }
+    }
+}

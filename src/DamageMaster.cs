@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace TCar {
+/* *** *** * * * * * * * * * * * * * * * * ***
+ * *** Damage Master
+ */
+public class DamageMaster : MonoBehaviour {
+}
+
+// --------------------------------------
+}

@@ -1,0 +1,65 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+namespace TCar {
+// ---------------------------------------
+// Shell Master
+//
+
+public class ShellMaster : MonoBehaviour {
+	public ShellInfo[] shellInfos;
+	public static List<ShellInfo> shells;
+	public static bool activ;
+
+	public static void init() {
+		Transform root = ObjectLoader.findTransform("SceneStatic/Shells");
+		loadList(root);
+		// Shells start inactive, so no alignment runs until activ is set elsewhere.
+		activ = false;
+	}
+
+	public static ShellInfo getShell(ShellType st) {
+		return shells[(int)st];
+	}
+
+	// *** *** *** ***
+
+	// At each frame
+	public static void updateFrame() {
+		if (activ) { updateTransforms(); }
+	}
+
+	private static void updateTransforms() {
+		for (int k = 0; k < shells.Count; k++) {
+			ShellInfo shell = shells[k];
+			if (shell.dynamic & shell.target != null) { shell.alignTarget(); }
+		}
+	}
+
+	// *** *** *** ***
+
+	private static void loadList(Transform root) {
+		int i = 0;
+		shells = new List<ShellInfo>();
+		// i counts every child, with or without a ShellInfo, and the name check compares against
+		// that position.
+		foreach (Transform shellTf in root) { shellAdd(i++, shellTf.GetComponent<ShellInfo>()); }
+		// The root must carry a ShellMaster component, and its inspector array mirrors the list.
+		root.gameObject.GetComponent<ShellMaster>().shellInfos = shells.ToArray();
+	}
+
+	private static void shellAdd(int i, ShellInfo shell) {
+		if (shell != null) {
+			shell.init(i);
+			shells.Add(shell);
+			string n0 = shell.name;
+			// getShell indexes by enum value, so each shell name must equal its ShellType name. A
+			// mismatch is only logged.
+			string n1 = System.Enum.GetName(typeof(ShellType), i);
+			if (n0 != n1) { Debug.LogError("ShellMaster: Differing Names (shell, shellType): " + n0 + ", " + n1); }
+		}
+	}
+}
+
+// ---------------------------------------
+}
