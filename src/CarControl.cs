@@ -607,10 +607,11 @@ namespace TCar
 		{
 			RaycastHit hit;
 			Transform t = gob.transform;
-			// Casts from height 500 down 1000, so any hit between 500 and -500 counts. LookAt runs
-			// before the move so it levels the heading around the old position.
+			// Casts from height 500 down 1000, past the cars (the own one is right below), so any
+			// structure hit between 500 and -500 counts. LookAt runs before the move so it levels
+			// the heading around the old position.
 			Ray ray = new Ray(new Vector3(t.position.x, 500, t.position.z), Vector3.down);
-			bool gotHit = Physics.Raycast(ray, out hit, 1000f);
+			bool gotHit = Physics.Raycast(ray, out hit, 1000f, LayerMasks.anyStructureNotCar);
 			if (gotHit)
 			{
 				Vector3 fore = new Vector3(t.forward.x, 0f, t.forward.z);

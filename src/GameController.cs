@@ -1,9 +1,4 @@
 using UnityEngine;
-using MadLevelManager;
-using MadMath;
-using MadEnums;
-using MadMesh;
-using MadObjs;
 
 
 

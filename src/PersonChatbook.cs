@@ -27,6 +27,7 @@ namespace TCar
         /// </summary>
         public int pid;
         public List<ChatPage> pages;
+        public BookState state;
 
         public static bool debug;
 

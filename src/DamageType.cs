@@ -1,0 +1,7 @@
+namespace TCar
+{
+	public enum DamageType
+	{
+		Unknown, Gear, Body
+	}
+}

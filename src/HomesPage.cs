@@ -1,0 +1,11 @@
+namespace TCar {
+// ---------------------------------------
+// One page of the home panel (protection or maintenance)
+//
+
+public class HomesPage {
+	public string titleText = string.Empty;
+}
+
+// ---------------------------------------
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+namespace TCar {
+// ---------------------------------------
+// An icon (child of Game/Icons); its sprite comes from its SpriteRenderer.
+//
+
+public class IconControl : MonoBehaviour {
+	public int index;
+	public IconType type;
+	public Sprite sprite;
+
+	public void init(int i) {
+		index = i;
+		type = (IconType)i;
+		sprite = GetComponent<SpriteRenderer>().sprite;
+	}
+}
+
+// Order = the children of Game/Icons.
+public enum IconType {
+	None, Car, Home, Tree
+}
+
+// ---------------------------------------
+}

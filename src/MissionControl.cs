@@ -1,0 +1,24 @@
+using UnityEngine;
+
+namespace TCar {
+// ---------------------------------------
+// A mission (child of Game/Missions)
+//
+
+public class MissionControl : MonoBehaviour {
+	public int index;
+	public MissionType type;
+
+	public void init(int i) {
+		index = i;
+		type = (MissionType)i;
+	}
+}
+
+// Order = the children of Game/Missions, None first.
+public enum MissionType {
+	None, Delivery, BusTrip
+}
+
+// ---------------------------------------
+}

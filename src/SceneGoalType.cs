@@ -1,0 +1,10 @@
+namespace TCar
+{
+    /// <summary>
+    /// What a SceneGoal aims at.
+    /// </summary>
+    public enum SceneGoalType
+    {
+        Me, BusStop, BusDoor, Other
+    }
+}

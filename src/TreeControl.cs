@@ -1,0 +1,24 @@
+using UnityEngine;
+
+namespace TCar {
+// ---------------------------------------
+// A tree (child of Game/Trees)
+//
+
+public class TreeControl : MonoBehaviour {
+	public int index;
+	public BloomType type;
+
+	public void init(int i) {
+		index = i;
+		type = (BloomType)i;
+	}
+}
+
+// Order = the children of Game/Trees.
+public enum BloomType {
+	Leaf, Blossom
+}
+
+// ---------------------------------------
+}

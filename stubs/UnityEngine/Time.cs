@@ -1,0 +1,30 @@
+// Stand-in for the Unity engine: Time, advanced by Host.Step. Not the engine.
+namespace UnityEngine
+{
+	public static class Time
+	{
+		public static float deltaTime { get; internal set; }
+		public static float unscaledDeltaTime { get; internal set; }
+		public static float time { get; internal set; }
+		public static float unscaledTime { get; internal set; }
+		public static float realtimeSinceStartup { get; internal set; }
+		public static int frameCount { get; internal set; }
+		public static float timeScale { get; set; } = 1f;
+
+		// One frame of dt real seconds
+		internal static void Advance(float dt) {
+			unscaledDeltaTime = dt;
+			deltaTime = dt * timeScale;
+			time += deltaTime;
+			unscaledTime += dt;
+			realtimeSinceStartup += dt;
+			frameCount++;
+		}
+
+		internal static void Reset() {
+			deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = 0;
+			frameCount = 0;
+			timeScale = 1f;
+		}
+	}
+}

@@ -1,0 +1,82 @@
+// Stand-in for the Unity engine: Vector3. Not the engine.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public struct Vector3 : IEquatable<Vector3>
+	{
+		public float x, y, z;
+
+		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
+
+		public float this[int i] {
+			get { return i == 0 ? x : i == 1 ? y : i == 2 ? z : throw new IndexOutOfRangeException("Invalid Vector3 index!"); }
+			set { if (i == 0) x = value; else if (i == 1) y = value; else if (i == 2) z = value; else throw new IndexOutOfRangeException("Invalid Vector3 index!"); }
+		}
+
+		public static Vector3 zero => new Vector3(0, 0, 0);
+		public static Vector3 one => new Vector3(1, 1, 1);
+		public static Vector3 up => new Vector3(0, 1, 0);
+		public static Vector3 down => new Vector3(0, -1, 0);
+		public static Vector3 forward => new Vector3(0, 0, 1);
+		public static Vector3 back => new Vector3(0, 0, -1);
+		public static Vector3 right => new Vector3(1, 0, 0);
+		public static Vector3 left => new Vector3(-1, 0, 0);
+
+		public float sqrMagnitude => x * x + y * y + z * z;
+		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
+		public Vector3 normalized {
+			get { float m = magnitude; return m > 1e-5f ? this / m : zero; }
+		}
+		public void Normalize() { this = normalized; }
+
+		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
+		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
+		public static Vector3 Cross(Vector3 a, Vector3 b) =>
+			new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+
+		// Unsigned angle in degrees
+		public static float Angle(Vector3 from, Vector3 to) {
+			float d = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
+			if (d < 1e-15f) return 0;
+			return (float)Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1f, 1f)) * Mathf.Rad2Deg;
+		}
+		public static Vector3 Project(Vector3 v, Vector3 onNormal) {
+			float n = Dot(onNormal, onNormal);
+			return n < Mathf.Epsilon ? zero : onNormal * (Dot(v, onNormal) / n);
+		}
+		public static Vector3 ProjectOnPlane(Vector3 v, Vector3 planeNormal) => v - Project(v, planeNormal);
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
+		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) =>
+			new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta) {
+			Vector3 d = target - current;
+			float m = d.magnitude;
+			return m <= maxDelta || m == 0 ? target : current + d / m * maxDelta;
+		}
+		public static Vector3 ClampMagnitude(Vector3 v, float max) =>
+			v.sqrMagnitude > max * max ? v.normalized * max : v;
+
+		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
+		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+		public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
+		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
+		// Unity compares within a small tolerance
+		public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
+		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
+
+		public bool Equals(Vector3 o) => x.Equals(o.x) && y.Equals(o.y) && z.Equals(o.z);
+		public override bool Equals(object o) => o is Vector3 v && Equals(v);
+		public override int GetHashCode() => HashCode.Combine(x, y, z);
+		public override string ToString() => ToString("F1");
+		public string ToString(string format) {
+			CultureInfo c = CultureInfo.InvariantCulture;
+			return "(" + x.ToString(format, c) + ", " + y.ToString(format, c) + ", " + z.ToString(format, c) + ")";
+		}
+	}
+}
