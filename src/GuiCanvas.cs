@@ -12,7 +12,6 @@ public class GuiCanvas {
 	public  float           fadeAlpha = 0.6f;	// Darkness of the fade plane at the end.
 
 	private Camera          mainCam;
-	private Texture2D       shot;
 	private float           fade;				// 0..1, fade progress.
 
 public void init (Camera main) {
@@ -35,8 +34,7 @@ public void showPlanes (int shot, int fade) {
 // Grab the frame: no renderer here, so the screenshot is a blank texture of screen size.
 
 public void loadScreenShot () {
-	shot = new Texture2D (Screen.width, Screen.height);
-	shotPlane.material.mainTexture = shot;
+	shotPlane.material.mainTexture = new Texture2D (Screen.width, Screen.height);
 }
 
 //------------------------------------------------------------------------

@@ -12,8 +12,6 @@ public class GuiChooser {
 	public  GuiGismo[]      gismos;				// Gismo icons of the aimer tablet.
 	[HideInInspector] public GismoInfo gismoClear;	// Hand over no gismo (the clear icon).
 
-	public  Color           lit = new Color (1.0f, 1.0f, 1.0f, 1.0f);	// Gismo under the hand.
-	public  Color           dim = new Color (1.0f, 1.0f, 1.0f, 0.5f);	// Other gismos.
 
 	private bool            active;				// Between Pick and Drop.
 	private GismoInfo       over;				// Gismo under the hand.
@@ -53,6 +51,9 @@ public void setHandEvent (HandEvent he, GismoInfo gi) {
 // Show white matches, then carry out a drop.
 
 public void applyEvents () {
+	Color lit = new Color (1.0f, 1.0f, 1.0f, 1.0f);		// Gismo under the hand.
+	Color dim = new Color (1.0f, 1.0f, 1.0f, 0.5f);		// Other gismos.
+
 	GismoInfo gi = active ? over : gismoClear;
 	for (int ii = 0; ii < gismos.Length; ii++)
 		gismos [ii].sym.color = gismos [ii].info == gi ? lit : dim;

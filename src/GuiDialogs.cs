@@ -31,7 +31,6 @@ public void startDialog (ObjectType type, GameObject dial, bool inGoal, bool inC
 	dumps = false;
 	if (type == ObjectType.Home) addHomePages (inGoal);
 	if (type == ObjectType.Car ) addCarPages (inCentre);
-	browser.go.transform.position = dial.transform.position;	// Bubble rises from the dial.
 	book.state = BookState.Opening;
 }
 

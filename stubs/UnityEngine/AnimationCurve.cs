@@ -26,14 +26,7 @@ namespace UnityEngine
 			get { return (Keyframe[])m_Keys.Clone(); }
 			set { m_Keys = (Keyframe[])value.Clone(); Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time)); }
 		}
-		public int length => m_Keys.Length;
 
-		public static AnimationCurve Linear(float t0, float v0, float t1, float v1) {
-			float s = (v1 - v0) / (t1 - t0);
-			return new AnimationCurve(new Keyframe(t0, v0, 0, s), new Keyframe(t1, v1, s, 0));
-		}
-		public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) =>
-			new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
 
 		public float Evaluate(float t) {
 			Keyframe[] k = m_Keys;

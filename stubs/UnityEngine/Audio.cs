@@ -18,8 +18,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f, panStereo;
-		public bool loop, mute;
+		public float volume = 1f, pitch = 1f;
+		public bool loop;
 
 		// Every clip played here, in order, with its volume
 		[NonSerialized] public List<(AudioClip clip, float volume)> played = new List<(AudioClip, float)>();
@@ -28,7 +28,7 @@ namespace UnityEngine
 		bool playing;
 
 		// A looping clip plays until stopped, any other for its length in real time
-		public bool isPlaying => playing && (loop || Time.realtimeSinceStartup - startedAt < clip.length / Math.Abs(pitch));
+		public bool isPlaying => playing && clip != null && (loop || Time.realtimeSinceStartup - startedAt < clip.length / Math.Abs(pitch));
 
 		public void Play() {
 			playing = true;
@@ -36,7 +36,6 @@ namespace UnityEngine
 			played.Add((clip, volume));
 		}
 		public void Stop() { playing = false; }
-		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
 		public void PlayOneShot(AudioClip c, float volumeScale) { played.Add((c, volume * volumeScale)); }
 	}
 }

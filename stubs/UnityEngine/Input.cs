@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; private set; }
 		public static Touch[] touches => (Touch[])touchList.Clone();
 		public static int touchCount => touchList.Length;
-		public static Touch GetTouch(int i) => touchList[i];
 
 		public static bool GetKey(KeyCode k) => held.Contains(k);
 		public static bool GetKeyDown(KeyCode k) => held.Contains(k) && !wasHeld.Contains(k);
@@ -51,9 +50,7 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
 	}
 
 	// Values as in Unity

@@ -103,10 +103,6 @@ namespace UnityEngine
 			float n = Dot(q, q);
 			return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
 		}
-		public static float Angle(Quaternion a, Quaternion b) {
-			float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-			return d > 0.999999f ? 0 : (float)Math.Acos(d) * 2 * Mathf.Rad2Deg;
-		}
 
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) {
 			t = Mathf.Clamp01(t);
@@ -120,11 +116,6 @@ namespace UnityEngine
 				sb = (float)(Math.Sin(t * th) / s);
 			}
 			return Normalize(new Quaternion(a.x * sa + b.x * sb, a.y * sa + b.y * sb, a.z * sa + b.z * sb, a.w * sa + b.w * sb));
-		}
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) {
-			t = Mathf.Clamp01(t);
-			float sb = Dot(a, b) < 0 ? -t : t;
-			return Normalize(new Quaternion(a.x * (1 - t) + b.x * sb, a.y * (1 - t) + b.y * sb, a.z * (1 - t) + b.z * sb, a.w * (1 - t) + b.w * sb));
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(

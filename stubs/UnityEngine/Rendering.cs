@@ -14,7 +14,6 @@ namespace UnityEngine
 			}
 			set { mat = value; }
 		}
-		public Material sharedMaterial { get => mat; set => mat = value; }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -23,7 +22,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
 	}
 
 	public class Shader : Object
@@ -46,15 +44,14 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
+		public int width { get; set; }
+		public int height { get; set; }
 	}
 
 	// Blank: no pixels are kept
 	public class Texture2D : Texture
 	{
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public void Apply() { }
 	}
 
 	public class Sprite : Object
@@ -76,12 +73,7 @@ namespace UnityEngine
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Color color = Color.white;
 	}
 
-	public class Light : Behaviour
-	{
-		public Color color = Color.white;
-		public float intensity = 1f;
-	}
+	public class Light : Behaviour { }
 }

@@ -6,9 +6,7 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float time { get; internal set; }
-		public static float unscaledTime { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
-		public static int frameCount { get; internal set; }
 		public static float timeScale { get; set; } = 1f;
 
 		// One frame of dt real seconds
@@ -16,14 +14,11 @@ namespace UnityEngine
 			unscaledDeltaTime = dt;
 			deltaTime = dt * timeScale;
 			time += deltaTime;
-			unscaledTime += dt;
 			realtimeSinceStartup += dt;
-			frameCount++;
 		}
 
 		internal static void Reset() {
-			deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = 0;
-			frameCount = 0;
+			deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0;
 			timeScale = 1f;
 		}
 	}

@@ -21,16 +21,13 @@ namespace UnityEngine
 		public static Vector3 up => new Vector3(0, 1, 0);
 		public static Vector3 down => new Vector3(0, -1, 0);
 		public static Vector3 forward => new Vector3(0, 0, 1);
-		public static Vector3 back => new Vector3(0, 0, -1);
 		public static Vector3 right => new Vector3(1, 0, 0);
-		public static Vector3 left => new Vector3(-1, 0, 0);
 
 		public float sqrMagnitude => x * x + y * y + z * z;
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 		public Vector3 normalized {
 			get { float m = magnitude; return m > 1e-5f ? this / m : zero; }
 		}
-		public void Normalize() { this = normalized; }
 
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
@@ -48,17 +45,6 @@ namespace UnityEngine
 			float n = Dot(onNormal, onNormal);
 			return n < Mathf.Epsilon ? zero : onNormal * (Dot(v, onNormal) / n);
 		}
-		public static Vector3 ProjectOnPlane(Vector3 v, Vector3 planeNormal) => v - Project(v, planeNormal);
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
-		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) =>
-			new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta) {
-			Vector3 d = target - current;
-			float m = d.magnitude;
-			return m <= maxDelta || m == 0 ? target : current + d / m * maxDelta;
-		}
-		public static Vector3 ClampMagnitude(Vector3 v, float max) =>
-			v.sqrMagnitude > max * max ? v.normalized * max : v;
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
