@@ -1,0 +1,99 @@
+using UnityEngine;
+using Xunit;
+
+namespace TCar.Tests
+{
+	// HUD panels, camera views and the hand tool.
+	public class GuiRulesTests
+	{
+		// The upper panel leaves (1.03 up) in the first second; Top brings it back, then away.
+		[Fact]
+		public void top_slides_the_upper_panel_back_and_forth_and_leaves_the_controls()
+		{
+			Game g = new Game(45);
+			Transform header = GuiMessager.lines[0].go.transform;
+			Transform bonE = g.gc.guiCon.items.bonE.transform;
+			Vector3 e = bonE.localPosition;
+			Assert.Equal(4.4f + 1.03f, header.localPosition.y, 3);
+			g.exec("mouse down 1245 677", "mouse up 1245 677", "run 45");
+			Assert.Equal(4.4f, header.localPosition.y, 3);
+			g.exec("mouse down 1245 677", "mouse up 1245 677", "run 45");
+			Assert.Equal(4.4f + 1.03f, header.localPosition.y, 3);
+			Assert.Equal(e, bonE.localPosition);
+			Assert.Equal(0, GuiMover.actions);
+		}
+
+		// Inside 5 angles, drones 9; back inside, the last inside angle returns.
+		[Fact]
+		public void camera_view_wraps_angles_within_its_sphere_and_restores_the_inside_angle()
+		{
+			CamView v = new CamView(0, 3);
+			v.rotate();
+			v.rotate();
+			Assert.Equal(0, v.index);
+			v.rotate();
+			v.jump();
+			Assert.Equal(11, v.index);
+			for (int i = 0; i < 8; i++)
+				v.rotate();
+			Assert.Equal(10, v.index);
+			v.jump();
+			Assert.Equal(20, v.index);
+			v.jump();
+			Assert.Equal(1, v.index);
+		}
+
+		[Fact]
+		public void view_key_tap_turns_the_view_and_hold_jumps_to_the_next_sphere()
+		{
+			Game g = new Game(20);
+			CamWatch w = g.gc.camCon.watch;
+			g.exec("press V", "run 1");
+			Assert.Contains("HUD Header: View #11  Drone1 > Rear", g.log);
+			int mark = g.mark;
+			g.exec("key V 15", "run 2");
+			Assert.Equal(21, w.view1.index);
+			Assert.Equal(21, w.view2.index);
+			Assert.Contains("HUD Header: View #21  Drone2 > Rear", g.since(mark));
+			Assert.DoesNotContain("View #22", g.since(mark));
+			Assert.Equal(new Vector3(0, 0, -(g.gc.camCon.target.radius + 2)), w.offset);
+		}
+
+		// Reversing over 0.4 s looks back (rear seat inside, front drone outside); driving on
+		// over 0.8 s returns to the chosen view.
+		[Fact]
+		public void reversing_flips_to_a_rear_view_and_driving_on_restores_the_chosen_view()
+		{
+			Game g = new Game(20);
+			CamWatch w = g.gc.camCon.watch;
+			g.exec("key DownArrow 20");
+			Assert.Equal(CamView.ExFront1, w.view1.index);
+			Assert.Equal(CamView.ExCenter1, w.view2.index);
+			g.exec("key UpArrow 45");
+			Assert.Equal(CamView.ExCenter1, w.view1.index);
+			Assert.Contains("HUD Header: View #15  Drone1 > Front", g.log);
+			w.setView(new CamView(0, 0), 1, false);
+			g.exec("key DownArrow 45");
+			Assert.Equal(CamView.InBack, w.view1.index);
+			Assert.Equal(CamView.InFore1, w.view2.index);
+			Assert.StartsWith("Bright", g.my.cc.window.left.material.name);
+		}
+
+		[Fact]
+		public void hand_dropped_off_the_gismos_keeps_the_aim_unlocked()
+		{
+			Game g = new Game(45);
+			GuiAiming aim = g.gc.guiCon.GetComponent<GuiAiming>();
+			Vector3 ghost = g.gc.guiCon.icons.ghand.go.transform.localPosition;
+			int mark = g.mark;
+			g.exec("mouse down 42 461", "mouse drag 640 200", "mouse up 640 200", "run 2");
+			Assert.False(aim.locked);
+			Assert.DoesNotContain("Selected Target", g.since(mark));
+			Assert.Equal(ghost, g.gc.guiCon.icons.ghand.go.transform.localPosition);
+			Assert.True(g.gc.guiCon.icons.hand.sym.enabled);
+			g.exec("mouse down 42 461", "mouse drag 222 590", "mouse up 222 590", "run 2");
+			Assert.True(aim.locked);
+			Assert.Equal("Home0", ObjectMaster.getMyAimInfo().label);
+		}
+	}
+}
