@@ -126,8 +126,10 @@ namespace TCar.Tests
 			Game g = new Game();
 			g.exec("press V", "run 5");
 			Assert.Contains("HUD Header: View #11  Drone1 > Rear", g.log);
+			int mark = g.mark;
 			g.exec("key V 20", "run 5");
-			Assert.Contains("HUD Header: View #21  Drone2 > Rear", g.log);
+			Assert.Contains("HUD Header: View #21  Drone2 > Rear", g.since(mark));
+			Assert.DoesNotContain("View #22", g.since(mark));		// a hold jumps once
 		}
 
 		[Fact]

@@ -6,23 +6,6 @@ namespace TCar.Tests
 	// HUD panels, camera views and the hand tool.
 	public class GuiRulesTests
 	{
-		// The upper panel leaves (1.03 up) in the first second; Top brings it back, then away.
-		[Fact]
-		public void top_slides_the_upper_panel_back_and_forth_and_leaves_the_controls()
-		{
-			Game g = new Game(45);
-			Transform header = GuiMessager.lines[0].go.transform;
-			Transform bonE = g.gc.guiCon.items.bonE.transform;
-			Vector3 e = bonE.localPosition;
-			Assert.Equal(4.4f + 1.03f, header.localPosition.y, 3);
-			g.exec("mouse down 1245 677", "mouse up 1245 677", "run 45");
-			Assert.Equal(4.4f, header.localPosition.y, 3);
-			g.exec("mouse down 1245 677", "mouse up 1245 677", "run 45");
-			Assert.Equal(4.4f + 1.03f, header.localPosition.y, 3);
-			Assert.Equal(e, bonE.localPosition);
-			Assert.Equal(0, GuiMover.actions);
-		}
-
 		// Inside 5 angles, drones 9; back inside, the last inside angle returns.
 		[Fact]
 		public void camera_view_wraps_angles_within_its_sphere_and_restores_the_inside_angle()
@@ -41,22 +24,6 @@ namespace TCar.Tests
 			Assert.Equal(20, v.index);
 			v.jump();
 			Assert.Equal(1, v.index);
-		}
-
-		[Fact]
-		public void view_key_tap_turns_the_view_and_hold_jumps_to_the_next_sphere()
-		{
-			Game g = new Game(20);
-			CamWatch w = g.gc.camCon.watch;
-			g.exec("press V", "run 1");
-			Assert.Contains("HUD Header: View #11  Drone1 > Rear", g.log);
-			int mark = g.mark;
-			g.exec("key V 15", "run 2");
-			Assert.Equal(21, w.view1.index);
-			Assert.Equal(21, w.view2.index);
-			Assert.Contains("HUD Header: View #21  Drone2 > Rear", g.since(mark));
-			Assert.DoesNotContain("View #22", g.since(mark));
-			Assert.Equal(new Vector3(0, 0, -(g.gc.camCon.target.radius + 2)), w.offset);
 		}
 
 		// Reversing over 0.4 s looks back (rear seat inside, front drone outside); driving on

@@ -29,6 +29,8 @@ namespace TCar.Tests
 		{
 			Game g = new Game();
 			Transform p = g.gc.guiCon.items.bonP.transform;
+			Transform bonE = g.gc.guiCon.items.bonE.transform;
+			Vector3 e = bonE.localPosition;
 			float y0 = p.localPosition.y;
 			tap(g, "mouse", 1245, 677);
 			g.exec("run 60");
@@ -36,6 +38,7 @@ namespace TCar.Tests
 			tap(g, "mouse", 1245, 677);
 			g.exec("run 60");
 			Assert.Equal(y0, p.localPosition.y, 2);
+			Assert.Equal(e, bonE.localPosition);		// the controls stay
 		}
 
 		[Fact]
