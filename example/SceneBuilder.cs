@@ -125,7 +125,7 @@ namespace TCar.Example
 
 		static GameObject ground, cars, busStop0;
 		static ObjectInfo home0, tree0;
-		static CarControl mini, bus;
+		static CarControl bus;
 
 		static void buildWorld()
 		{
@@ -150,7 +150,7 @@ namespace TCar.Example
 			}
 
 			cars = obj("Cars", null);
-			mini = buildCar("Mini", CarType.Mini, -10, -side, 90);
+			buildCar("Mini", CarType.Mini, -10, -side, 90);
 			bus = buildCar("Bus", CarType.Bus, 10, side, 270);
 
 			// Bus stops beside the north and south roads, a guy waiting near each.

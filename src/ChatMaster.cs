@@ -6,10 +6,8 @@ namespace TCar {
 //
 
 public class ChatMaster {
-	public static int mood;		// 0 = eyes front, emotions disabled.
-
+	// 0 = eyes front, emotions disabled; nothing reads the mood yet.
 	public static void init(int mood) {
-		ChatMaster.mood = mood;
 	}
 }
 

@@ -19,14 +19,11 @@ namespace UnityEngine
 		Keyframe[] m_Keys = new Keyframe[0];
 
 		public AnimationCurve() { }
-		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-
-		// Sorted by time
-		public Keyframe[] keys {
-			get { return (Keyframe[])m_Keys.Clone(); }
-			set { m_Keys = (Keyframe[])value.Clone(); Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time)); }
+		// Keys sorted by time
+		public AnimationCurve(params Keyframe[] keys) {
+			m_Keys = (Keyframe[])keys.Clone();
+			Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time));
 		}
-
 
 		public float Evaluate(float t) {
 			Keyframe[] k = m_Keys;

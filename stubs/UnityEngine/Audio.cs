@@ -6,13 +6,8 @@ namespace UnityEngine
 {
 	public class AudioClip : Object
 	{
-		public int samples { get; private set; }
-		public int channels { get; private set; }
-		public int frequency { get; private set; }
-		public float length => (float)samples / frequency;
-
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-			new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+			new AudioClip { name = name };
 	}
 
 	public class AudioSource : Behaviour
@@ -24,18 +19,8 @@ namespace UnityEngine
 		// Every clip played here, in order, with its volume
 		[NonSerialized] public List<(AudioClip clip, float volume)> played = new List<(AudioClip, float)>();
 
-		float startedAt;
-		bool playing;
-
-		// A looping clip plays until stopped, any other for its length in real time
-		public bool isPlaying => playing && clip != null && (loop || Time.realtimeSinceStartup - startedAt < clip.length / Math.Abs(pitch));
-
-		public void Play() {
-			playing = true;
-			startedAt = Time.realtimeSinceStartup;
-			played.Add((clip, volume));
-		}
-		public void Stop() { playing = false; }
+		public void Play() { played.Add((clip, volume)); }
+		public void Stop() { }
 		public void PlayOneShot(AudioClip c, float volumeScale) { played.Add((c, volume * volumeScale)); }
 	}
 }

@@ -48,7 +48,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public TouchPhase phase { get; set; }
 	}
@@ -56,13 +55,10 @@ namespace UnityEngine
 	// Values as in Unity
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127,
-		Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-		RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
-		Mouse0 = 323, Mouse1, Mouse2
+		Escape = 27,
+		Alpha1 = 49, Alpha2, Alpha3,
+		A = 97, C = 99, D, E, L = 108, N = 110, P = 112, R = 114, T = 116, V = 118,
+		Keypad4 = 260, Keypad5, Keypad6, Keypad8 = 264,
+		UpArrow = 273, DownArrow, RightArrow, LeftArrow
 	}
 }

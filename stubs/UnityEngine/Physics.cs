@@ -121,13 +121,11 @@ namespace UnityEngine
 	{
 		public Vector3 point { get; set; }
 		public Vector3 normal { get; set; }
-		public float distance { get; set; }
 		public Collider collider { get; internal set; }
 	}
 
 	public struct ContactPoint
 	{
-		public Vector3 point { get; internal set; }
 		public Vector3 normal { get; internal set; }
 		public Collider thisCollider { get; internal set; }
 		public Collider otherCollider { get; internal set; }
@@ -136,7 +134,6 @@ namespace UnityEngine
 	// What a collider receives about the other one; the normal points from the other toward it.
 	public class Collision
 	{
-		public Collider collider { get; internal set; }
 		public Vector3 relativeVelocity { get; internal set; }
 		public ContactPoint[] contacts { get; internal set; }
 	}
@@ -159,7 +156,7 @@ namespace UnityEngine
 				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				if (c.Cast(origin, d, out float dist, out Vector3 n) && dist <= best) {
 					best = dist;
-					hitInfo = new RaycastHit { point = origin + d * dist, normal = n, distance = dist, collider = c };
+					hitInfo = new RaycastHit { point = origin + d * dist, normal = n, collider = c };
 				}
 			}
 			return hitInfo.collider != null;
@@ -199,7 +196,7 @@ namespace UnityEngine
 					if (body[i] == body[j]) continue;
 					if (min[i].x > max[j].x || min[j].x > max[i].x || min[i].y > max[j].y || min[j].y > max[i].y || min[i].z > max[j].z || min[j].z > max[i].z) continue;
 					Collider a = cols[i], b = cols[j];
-					if (!Overlap(a, b, min[i], max[i], min[j], max[j], out Vector3 point, out Vector3 normal)) continue;
+					if (!Overlap(a, b, min[i], max[i], min[j], max[j], out Vector3 normal)) continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b)) || touching.Contains((b, a))) continue;
 					if (a.isTrigger || b.isTrigger) {
@@ -207,8 +204,8 @@ namespace UnityEngine
 						Deliver(b, "OnTriggerEnter", a);
 					} else {
 						Vector3 va = body[i] == null ? Vector3.zero : body[i].velocity, vb = body[j] == null ? Vector3.zero : body[j].velocity;
-						Deliver(a, "OnCollisionEnter", Hit(a, b, point, normal, va - vb));
-						Deliver(b, "OnCollisionEnter", Hit(b, a, point, -normal, vb - va));
+						Deliver(a, "OnCollisionEnter", Hit(a, b, normal, va - vb));
+						Deliver(b, "OnCollisionEnter", Hit(b, a, -normal, vb - va));
 					}
 				}
 			foreach (var (a, b) in touching)
@@ -219,28 +216,26 @@ namespace UnityEngine
 			touching = now;
 		}
 
-		static Collision Hit(Collider self, Collider other, Vector3 point, Vector3 normal, Vector3 relVel) =>
-			new Collision { collider = other, relativeVelocity = relVel, contacts = new[] {
-				new ContactPoint { point = point, normal = normal, thisCollider = self, otherCollider = other } } };
+		static Collision Hit(Collider self, Collider other, Vector3 normal, Vector3 relVel) =>
+			new Collision { relativeVelocity = relVel, contacts = new[] {
+				new ContactPoint { normal = normal, thisCollider = self, otherCollider = other } } };
 
 		// Normal points from b toward a. Spheres test exactly against the other's nearest point;
 		// two boxes test their world bounds and part along the axis of least overlap.
-		static bool Overlap(Collider a, Collider b, Vector3 amin, Vector3 amax, Vector3 bmin, Vector3 bmax, out Vector3 point, out Vector3 normal) {
+		static bool Overlap(Collider a, Collider b, Vector3 amin, Vector3 amax, Vector3 bmin, Vector3 bmax, out Vector3 normal) {
 			if (a is SphereCollider sa) {
 				Vector3 c = sa.worldCenter;
-				point = b.ClosestPoint(c);
-				Vector3 v = c - point;
+				Vector3 v = c - b.ClosestPoint(c);
 				normal = v.sqrMagnitude > 1e-12f ? v.normalized : (c - b.transform.position).normalized;
 				return v.sqrMagnitude <= sa.worldRadius * sa.worldRadius;
 			}
 			if (b is SphereCollider) {
-				bool hit = Overlap(b, a, bmin, bmax, amin, amax, out point, out normal);
+				bool hit = Overlap(b, a, bmin, bmax, amin, amax, out normal);
 				normal = -normal;
 				return hit;
 			}
 			Vector3 lo = new Vector3(Mathf.Max(amin.x, bmin.x), Mathf.Max(amin.y, bmin.y), Mathf.Max(amin.z, bmin.z));
 			Vector3 hi = new Vector3(Mathf.Min(amax.x, bmax.x), Mathf.Min(amax.y, bmax.y), Mathf.Min(amax.z, bmax.z));
-			point = (lo + hi) * 0.5f;
 			Vector3 gap = hi - lo, side = (amin + amax) - (bmin + bmax);
 			int axis = gap.x <= gap.y && gap.x <= gap.z ? 0 : gap.y <= gap.z ? 1 : 2;
 			normal = Vector3.zero;

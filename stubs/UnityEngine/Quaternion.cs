@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Quaternion (Euler order Z, then X, then Y as in Unity). Not the engine.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -137,10 +136,5 @@ namespace UnityEngine
 		public bool Equals(Quaternion o) => x.Equals(o.x) && y.Equals(o.y) && z.Equals(o.z) && w.Equals(o.w);
 		public override bool Equals(object o) => o is Quaternion q && Equals(q);
 		public override int GetHashCode() => HashCode.Combine(x, y, z, w);
-		public override string ToString() => ToString("F1");
-		public string ToString(string format) {
-			CultureInfo c = CultureInfo.InvariantCulture;
-			return "(" + x.ToString(format, c) + ", " + y.ToString(format, c) + ", " + z.ToString(format, c) + ", " + w.ToString(format, c) + ")";
-		}
 	}
 }

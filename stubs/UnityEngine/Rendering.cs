@@ -42,32 +42,22 @@ namespace UnityEngine
 		}
 	}
 
-	public class Texture : Object
-	{
-		public int width { get; set; }
-		public int height { get; set; }
-	}
+	public class Texture : Object { }
 
-	// Blank: no pixels are kept
+	// Blank: no pixels nor size are kept
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }
 	}
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
-
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-			new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture.name };
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture.name };
 	}
 
 	public struct Rect
 	{
-		public float x, y, width, height;
-		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public Rect(float x, float y, float width, float height) { }
 	}
 
 	public class TextMesh : Component

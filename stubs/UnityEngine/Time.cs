@@ -6,7 +6,6 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float time { get; internal set; }
-		public static float realtimeSinceStartup { get; internal set; }
 		public static float timeScale { get; set; } = 1f;
 
 		// One frame of dt real seconds
@@ -14,11 +13,10 @@ namespace UnityEngine
 			unscaledDeltaTime = dt;
 			deltaTime = dt * timeScale;
 			time += deltaTime;
-			realtimeSinceStartup += dt;
 		}
 
 		internal static void Reset() {
-			deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0;
+			deltaTime = unscaledDeltaTime = time = 0;
 			timeScale = 1f;
 		}
 	}
