@@ -192,7 +192,7 @@ namespace TCar
 			contact = Physics.Raycast(ray, points.bumper.x * 0.5f + 0.16f, LayerMasks.anyStructure);
 			contacts.bumper.x = contact ? 1f : 0f;
 
-			ray = new Ray(t.position + t.up * 0.35f + t.forward * points.bumper.y * 0.5f, t.forward);	// offset by radius of Bumper
+			ray = new Ray(t.position + t.up * 0.35f + t.forward * points.bumper.y * 0.5f, -t.forward);	// offset by radius of Bumper
 			contact = Physics.Raycast(ray, -points.bumper.y * 0.5f + 0.10f, LayerMasks.anyStructure);
 			contacts.bumper.y = contact ? 1f : 0f;
 		}

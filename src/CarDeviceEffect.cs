@@ -14,11 +14,10 @@ namespace TCar
 		public float		level;
 		public bool			isOn;
 
-		public void reset(float level, float range)
+		public void reset(float start, float length)
 		{
 			// off, so the first update switches it on when in reach
-			this.level = level;
-			this.range.y = range;
+			range = new Vector2(start, length);
 			isOn = false;
 		}
 	}

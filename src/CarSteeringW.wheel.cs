@@ -103,6 +103,7 @@ public class SteerWheel {
            car.sp2 = wp + cy * Screen.height * 0.05f;  // side arrow
 
            joy.sp1 = navSpos;
+           adaptPosition();
            float dx = joy.sp1.x - joy.sp0.x;
            float dy = joy.sp1.y - joy.sp0.y;
            // The +90 makes the wheel graphic face the finger.

@@ -31,10 +31,13 @@ public void showPlanes (int shot, int fade) {
 	fadePlane.enabled = fade == 1;
 }
 
-// Grab the frame: no renderer here, so the screenshot is a blank texture of screen size.
+// Grab the frame: the screen's pixels onto a screen-size texture.
 
 public void loadScreenShot () {
-	shotPlane.material.mainTexture = new Texture2D (Screen.width, Screen.height);
+	Texture2D shot = new Texture2D (Screen.width, Screen.height);
+	shot.ReadPixels (new Rect (0, 0, Screen.width, Screen.height), 0, 0);
+	shot.Apply ();
+	shotPlane.material.mainTexture = shot;
 }
 
 //------------------------------------------------------------------------

@@ -64,7 +64,7 @@ public void applyEvents () {
 		if (dropped != gismoClear) {
 			Sounds.play (Sound.FxDropDown10, 1f);
 			ObjectMaster.selectAimGi (dropped);
-			ObjectMaster.lockOn (1);
+			ObjectMaster.lockOn (2);
 		}
 		dropped = null;
 	}

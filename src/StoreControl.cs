@@ -7,7 +7,8 @@ namespace TCar
 	/// <summary>
 	/// A car's cargo (a component on the car, CarControl.store). Entries are kinds of items with
 	/// the units aboard; units marked as dumped stay aboard until the spawner unloads them one by
-	/// one. Call update() after marking them: useChange then reports the marks once.
+	/// one. Call update() after marking them: useChange then reports the marks once, when no
+	/// Atomic wave runs.
 	/// </summary>
 	public class StoreControl : MonoBehaviour
 	{
@@ -50,6 +51,11 @@ namespace TCar
 
 		public bool useChange()
 		{
+			// held while an Atomic wave runs, as spawnWave would ignore the new wave
+			if (Spawner.sp.run == SpawnRun.Atomic)
+			{
+				return false;
+			}
 			bool detected = changed;
 			changed = false;
 			return detected;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: renderers, materials, shaders, textures, sprites, TextMesh, Light as plain data; nothing is drawn. Not the engine.
+// Stand-in for the Unity engine: renderers, materials, shaders, textures, sprites, TextMesh, Light as plain data; nothing is drawn, so a texture's ReadPixels and Apply leave it as it is. Not the engine.
 namespace UnityEngine
 {
 	public class Renderer : Component
@@ -44,10 +44,12 @@ namespace UnityEngine
 
 	public class Texture : Object { }
 
-	// Blank: no pixels nor size are kept
+	// Blank: no pixels nor size are kept; nothing renders here, so ReadPixels and Apply leave it as it is
 	public class Texture2D : Texture
 	{
 		public Texture2D(int width, int height) { }
+		public void ReadPixels(Rect source, int destX, int destY) { }
+		public void Apply() { }
 	}
 
 	public class Sprite : Object

@@ -62,5 +62,18 @@ namespace TCar.Tests
 			Assert.True(aim.locked);
 			Assert.Equal("Home0", ObjectMaster.getMyAimInfo().label);
 		}
+
+		// The hand dropped on the own car's gismo (the Bus, taken) aims it and unlocks, as T does.
+		[Fact]
+		public void hand_dropped_on_the_own_car_unlocks_the_aim()
+		{
+			Game g = new Game(20);
+			GuiAiming aim = g.gc.guiCon.GetComponent<GuiAiming>();
+			g.exec("press N", "press T", "run 2");
+			Assert.True(aim.locked);
+			g.exec("mouse down 42 461", "mouse drag 395 590", "mouse up 395 590", "run 2");
+			Assert.Equal("Bus", ObjectMaster.getMyAimInfo().label);
+			Assert.False(aim.locked);
+		}
 	}
 }

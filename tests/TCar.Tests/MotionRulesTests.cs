@@ -123,5 +123,15 @@ namespace TCar.Tests
 			g.exec("key UpArrow 10");
 			Assert.True(cc.motion.fore.speed > 0);
 		}
+
+		// Backing into Home0: the rear bumper ray looks back and stops the car at the wall.
+		[Fact]
+		public void rear_bumper_stops_a_reversing_car_at_the_wall()
+		{
+			Game g = new Game();
+			g.exec("key UpArrow 60", "key RightArrow 45", "run 30", "key DownArrow 250");
+			Assert.Equal(1f, g.my.cc.contacts.bumper.y);
+			Assert.True(g.my.cc.gob.transform.position.z < -2);
+		}
 	}
 }

@@ -62,6 +62,25 @@ namespace TCar.Tests
 			Assert.DoesNotContain("[error]", g.log);
 		}
 
+		// A unit marked while an unload wave runs is held for the next wave, which unloads it.
+		[Fact]
+		public void a_dump_during_an_unload_wave_waits_for_the_next_wave()
+		{
+			Game g = new Game(20);
+			StoreControl store = g.my.cc.store;
+			for (int i = 0; i < 3; i++)
+				store.loadGood(GoodMaster.gm.lab.itemArmor);
+			store.items[0].dumped = 2;
+			store.update();
+			g.exec("run 1");
+			Assert.Equal(SpawnRun.Atomic, Spawner.sp.run);
+			store.items[0].dumped++;
+			store.update();
+			g.exec("run 60");
+			Assert.Equal(0, store.items[0].dumped);
+			Assert.Equal(SpawnRun.Idle, Spawner.sp.run);
+		}
+
 		[Fact]
 		public void road_coins_stop_where_no_road_lies_ahead()
 		{

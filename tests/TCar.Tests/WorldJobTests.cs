@@ -117,7 +117,9 @@ namespace TCar.Tests
 			Game g = new Game();
 			CarControl bus = g.gc.carsCon.cars[1].cc;
 			Assert.True(g.my.cc.mc.engine.playing);
-			Assert.True(g.my.cc.devs.sound.level > 0);
+			// The hum fades over 12 beyond 1.
+			float d = Vector3.Distance(g.my.cc.gob.transform.position, g.gc.guiCon.mainCamera.transform.position);
+			Assert.Equal(1f - (d - 1f) / 12f, g.my.cc.devs.sound.level, 2);
 			Assert.True(Smokes.smokes[0].activeSelf);
 			Assert.False(bus.bc.engine.playing);
 			Assert.False(Smokes.smokes[1].activeSelf);
