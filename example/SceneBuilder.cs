@@ -46,6 +46,12 @@ namespace TCar.Example
 			return go;
 		}
 
+		// Blank placeholder sound art.
+		static AudioClip clip(string name)
+		{
+			return AudioClip.Create(name, 1, 1, 44100, false);
+		}
+
 		static int layer(string name)
 		{
 			return LayerMask.NameToLayer(name);
@@ -258,7 +264,7 @@ namespace TCar.Example
 			GameObject go = obj(name, cars, x, 0, z, rotY);
 			go.layer = layer("Car");
 			go.AddComponent<Rigidbody>();
-			go.AddComponent<AudioSource>();
+			go.AddComponent<AudioSource>().clip = clip("Motor");
 			info(go, ObjectClass.Cars, ObjectType.Car, len * 0.5f + 0.2f, 0.45f + hgt, name);
 			CarControl cc = go.AddComponent<CarControl>();
 			go.AddComponent<DamageControl>();
@@ -487,10 +493,10 @@ namespace TCar.Example
 
 			// Dialog bubble, with rows that can be tapped.
 			gd.browser.go = obj("Bubble", hud, -4, 1, -0.1f);
-			gd.browser.rows = new TextMesh[6];
-			for (int i = 0; i < 6; i++) {
-				GameObject row = obj("Row" + i, gd.browser.go, 3, -0.6f * i, 0);
-				box(row, 6, 0.55f, 0.1f);
+			gd.browser.rows = new TextMesh[12];
+			for (int i = 0; i < 12; i++) {
+				GameObject row = obj("Row" + i, gd.browser.go, 3, -0.45f * i, 0);
+				box(row, 6, 0.4f, 0.1f);
 				gd.browser.rows[i] = text(row);
 			}
 
@@ -502,7 +508,7 @@ namespace TCar.Example
 			// and the steering wheel.
 			GameObject slides = obj("SteerSlides", cam, 0, 0, 1);
 			slide(slides, "Slide1", "SteerBoxH", 5.4f, -3.4f, 1.2f, 0.9f);
-			slide(slides, "Slide2", "SteerBoxV", 8.2f, -3.4f, 0.2f, 1.2f);
+			slide(slides, "Slide2", "SteerBoxV", -8.2f, -3.4f, 0.2f, 1.2f);
 			GameObject wheel = obj("SteerWheel", GameObject.Find("SceneDynamic"));
 			foreach (string s in new string[] { "Joy0", "Joy1", "Wheel", "Car0", "Car1", "Car2" })
 				spr(obj(s, wheel));
@@ -582,6 +588,10 @@ namespace TCar.Example
 			GameObject audio = obj("Audio", ctl);
 			audio.AddComponent<AudioSource>();
 			SoundControl sound = audio.AddComponent<SoundControl>();
+			string[] sounds = System.Enum.GetNames(typeof(Sound));
+			sound.clips = new AudioClip[sounds.Length];
+			for (int i = 0; i < sounds.Length; i++)
+				sound.clips[i] = clip(sounds[i]);
 			ScoringControl score = obj("Scoring", ctl).AddComponent<ScoringControl>();
 			score.guiCon = gc;
 			SmokesControl smoke = obj("Smokes", ctl).AddComponent<SmokesControl>();

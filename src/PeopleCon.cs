@@ -5,8 +5,8 @@ using UnityEngine;
 namespace TCar
 {
     /// <summary>
-    /// Dresses the guys and makes their goal pointers. The head, body and eye textures stand for
-    /// external texture files; here they are blank placeholders named after the picked file.
+    /// Dresses the guys and makes their goal pointers. The head, body and eye textures are texture
+    /// files loaded at run time by the picked name.
     /// </summary>
     public static class PeopleCon
     {
@@ -39,9 +39,7 @@ namespace TCar
         // picks one of count files at random, e.g. "Head03"
         private static Texture2D texture(string kind, int count)
         {
-            Texture2D tex = new Texture2D(4, 4);
-            tex.name = kind + Random.Range(1, count + 1).ToString("00");
-            return tex;
+            return Resources.Load<Texture2D>(kind + Random.Range(1, count + 1).ToString("00"));
         }
     }
 }

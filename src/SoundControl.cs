@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 namespace TCar
 {
@@ -8,22 +7,14 @@ namespace TCar
 	/// </summary>
 	public class SoundControl : MonoBehaviour
 	{
+		public AudioClip[] clips;		// one per Sound, in Sound order; the scene fills them
 		AudioSource source;
-		AudioClip[] clips;
 		
 		
 		public void
 		start()
 		{
 			source = GetComponent<AudioSource>();
-			
-			// The clips are blank placeholders named after their Sound: no sound art ships here.
-			string[] names = Enum.GetNames(typeof(Sound));
-			clips = new AudioClip[names.Length];
-			for(int i=0; i<names.Length; i++) {
-				clips[i] = AudioClip.Create(names[i], 1, 1, 44100, false);
-			}
-			
 			Sounds.con = this;
 		}
 		

@@ -94,5 +94,26 @@ namespace TCar.Tests
 			Assert.Contains("HUD Header: Selected: ONE-finger controls", g.since(mark));
 			Assert.Equal(tacho1, g.gc.guiCon.tachometer.go.transform.localPosition.x, 3);
 		}
+
+		// Slide 2 lets go into nav1, the lower left: a throttle finger drifting off it keeps the speed.
+		[Fact]
+		public void two_finger_throttle_dragged_off_slide_2_keeps_the_speed()
+		{
+			Game g = new Game();
+			g.exec("press C", "run 30", "touch down 50 115", "run 1", "touch drag 50 180", "run 20", "touch drag 250 180", "run 20");
+			Assert.True(g.my.cc.motion.fore.speed > 4);
+		}
+
+		// A finger dragged out of the wheel's reach pulls its centre along, to rmax.
+		[Fact]
+		public void wheel_centre_follows_a_finger_dragged_out_of_reach()
+		{
+			Game g = new Game();
+			SteerWheel w = g.gc.carsCon.steering.wheel;
+			g.gc.carsCon.steering.device = SteerDevice.Wheel;
+			g.exec("touch down 400 300", "run 15", "touch drag 620 690", "run 2");
+			Assert.Equal(SteerHand.Hold, w.state);
+			Assert.Equal(w.range + w.range / (w.scale * 0.84f), Vector3.Distance(w.joy.sp0, w.joy.sp1), 2);
+		}
 	}
 }
