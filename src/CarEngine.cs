@@ -37,9 +37,8 @@ namespace TCar
 			}
 			setSounds(cc.devs.sound.isOn);
 
-			// volume follows the hearing level, pitch rises with speed
+			// volume follows the hearing level
 			motor.volume = GameSetup.Audio.disabled ? 0f : cc.devs.sound.level;
-			motor.pitch = 1f + Mathf.Abs(cc.motion.fore.speed) / cc.motion.fore.limit.y * 0.5f;
 		}
 
 		public void setSounds(bool on)

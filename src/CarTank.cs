@@ -55,23 +55,13 @@ namespace TCar
 			}
 			filling = fill;
 			fillUp = false;
-
-			// an empty tank stops the engine
-			if (level <= 0f)
-			{
-				cc.devs.engine.isOn = false;
-			}
-			if (level != fuel.level)
-			{
-				cc.stats.fuelDirty = true;
-			}
 			fuel.level = level;
 
-			// spout flows while filling; needle green while filling, red when low
+			// spout flows while filling; needle green while filling
 			pump.flow = Mathf.MoveTowards(pump.flow, filling ? 1f : 0f, Timing.dtime * 3f);
 			pump.gscale = new Vector3(1f, pump.flow, 1f);
 			pump.gcolor = new Color(1f, 1f, 1f, pump.flow);
-			pump.ncolor = filling ? Color.green : (level < 0.15f ? Color.red : Color.white);
+			pump.ncolor = filling ? Color.green : Color.white;
 		}
 	}
 

@@ -18,7 +18,7 @@ namespace TCar
 	}
 
 	/// <summary>
-	/// Items are loaded as cargo and show a sprite; gems only score and show a mesh.
+	/// Items are loaded as cargo and show a sprite; gems are taken with just a message and show a mesh.
 	/// </summary>
 	public enum GoodGroup
 	{

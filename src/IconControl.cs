@@ -7,12 +7,10 @@ namespace TCar {
 
 public class IconControl : MonoBehaviour {
 	public int index;
-	public IconType type;
 	public Sprite sprite;
 
 	public void init(int i) {
 		index = i;
-		type = (IconType)i;
 		sprite = GetComponent<SpriteRenderer>().sprite;
 	}
 }

@@ -7,11 +7,9 @@ namespace TCar {
 
 public class MissionControl : MonoBehaviour {
 	public int index;
-	public MissionType type;
 
 	public void init(int i) {
 		index = i;
-		type = (MissionType)i;
 	}
 }
 

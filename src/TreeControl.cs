@@ -7,11 +7,9 @@ namespace TCar {
 
 public class TreeControl : MonoBehaviour {
 	public int index;
-	public BloomType type;
 
 	public void init(int i) {
 		index = i;
-		type = (BloomType)i;
 	}
 }
 

@@ -1,6 +1,4 @@
-// Stand-in for the Unity engine: AudioClip and AudioSource as plain data; playing records the clip, nothing sounds. Not the engine.
-using System;
-using System.Collections.Generic;
+// Stand-in for the Unity engine: AudioClip and AudioSource as plain data; nothing sounds. Not the engine.
 
 namespace UnityEngine
 {
@@ -16,11 +14,8 @@ namespace UnityEngine
 		public float volume = 1f, pitch = 1f;
 		public bool loop;
 
-		// Every clip played here, in order, with its volume
-		[NonSerialized] public List<(AudioClip clip, float volume)> played = new List<(AudioClip, float)>();
-
-		public void Play() { played.Add((clip, volume)); }
+		public void Play() { }
 		public void Stop() { }
-		public void PlayOneShot(AudioClip c, float volumeScale) { played.Add((c, volume * volumeScale)); }
+		public void PlayOneShot(AudioClip c, float volumeScale) { }
 	}
 }

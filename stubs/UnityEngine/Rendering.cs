@@ -32,13 +32,12 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		internal Renderer owner;
-		public Shader shader;
 		public Color color = Color.white;
 		public Texture mainTexture;
 
-		public Material(Shader shader) { this.shader = shader; name = shader.name; }
+		public Material(Shader shader) { name = shader.name; }
 		public Material(Material source) {
-			name = source.name; shader = source.shader; color = source.color; mainTexture = source.mainTexture;
+			name = source.name; color = source.color; mainTexture = source.mainTexture;
 		}
 	}
 

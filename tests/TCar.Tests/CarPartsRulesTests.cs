@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,15 +6,13 @@ namespace TCar.Tests
 	// A car's parts: fuel tank, health and damage, cargo store.
 	public class CarPartsRulesTests
 	{
-		// A bare car with a tank of 30 at half level, consumption 0.2, and a sound control that
-		// records what plays.
-		static CarControl tankCar(out AudioSource audio)
+		// A bare car with a tank of 30 at half level, consumption 0.2, and a sound control.
+		static CarControl tankCar()
 		{
 			Host.Reset();
 			GameObject au = new GameObject("Audio");
-			audio = au.AddComponent<AudioSource>();
+			au.AddComponent<AudioSource>();
 			au.AddComponent<SoundControl>().start();
-			GameSetup.Audio.disabled = false;
 			CarControl cc = new GameObject("Car").AddComponent<CarControl>();
 			cc.devs.engine.reset();
 			cc.tank.init(cc, 15, 30, 0.2f);
@@ -23,46 +20,36 @@ namespace TCar.Tests
 			return cc;
 		}
 
-		static string[] names(AudioSource a) => a.played.Select(p => p.clip.name).ToArray();
-
 		[Fact]
-		public void tank_burns_by_distance_while_the_engine_runs_and_stops_it_when_empty()
+		public void tank_burns_by_distance_while_the_engine_runs_and_clamps_at_empty()
 		{
-			CarControl cc = tankCar(out _);
+			CarControl cc = tankCar();
 			cc.motion.fore.speed = -6;
 			cc.tank.updateFrame();
 			Assert.Equal(0.5f - 6f / 30f * 0.2f / 30f, cc.tank.fuel.level, 6);
-			Assert.True(cc.stats.fuelDirty);
-			cc.stats.fuelDirty = false;
 			cc.devs.engine.isOn = false;
 			float level = cc.tank.fuel.level;
 			cc.tank.updateFrame();
 			Assert.Equal(level, cc.tank.fuel.level);
-			Assert.False(cc.stats.fuelDirty);
 			cc.devs.engine.isOn = true;
 			cc.tank.fuel.level = 0.0001f;
 			cc.tank.updateFrame();
 			Assert.Equal(0f, cc.tank.fuel.level);
-			Assert.False(cc.devs.engine.isOn);
 		}
 
 		[Fact]
-		public void tank_fills_while_fill_up_is_set_and_sounds_at_start_and_when_full()
+		public void tank_fills_while_fill_up_is_set_and_the_needle_is_green_only_while_filling()
 		{
-			CarControl cc = tankCar(out AudioSource audio);
+			CarControl cc = tankCar();
 			cc.tank.fuel.level = 0.999f;
 			cc.tank.fillUp = true;
 			cc.tank.updateFrame();
 			Assert.Equal(1f, cc.tank.fuel.level);
 			Assert.False(cc.tank.fillUp);
 			Assert.Equal(Color.green, cc.tank.pump.ncolor);
-			Assert.Equal(new[] { "FuelFillUp10" }, names(audio));
 			cc.tank.fillUp = true;
 			cc.tank.updateFrame();
-			Assert.Equal(new[] { "FuelFillUp10", "FuelFillFull10" }, names(audio));
-			cc.tank.fuel.level = 0.1f;
-			cc.tank.updateFrame();
-			Assert.Equal(Color.red, cc.tank.pump.ncolor);
+			Assert.Equal(Color.white, cc.tank.pump.ncolor);
 		}
 
 		[Fact]

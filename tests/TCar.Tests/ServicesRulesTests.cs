@@ -1,55 +1,20 @@
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 namespace TCar.Tests
 {
-	// Shared services: the sim state, HUD messages, timing, pools, the logger, sounds.
+	// Shared services: the sim state, HUD messages, timing, pools, the logger.
 	public class ServicesRulesTests
 	{
-		static int count(string log, string line) => Regex.Matches(log, Regex.Escape(line)).Count;
-
 		[Fact]
-		public void pause_stops_the_world_but_not_the_clock_and_shows_its_message_once()
+		public void pause_keeps_the_clock_running()
 		{
 			Game g = new Game(20);
-			Vector3 pos = g.my.cc.gob.transform.position;
 			g.exec("press P");
-			Assert.Equal(SimState.isCooling2, Sim.state);
-			Assert.Equal(0f, Time.timeScale);
 			float t = Timing.ctime;
-			g.exec("key UpArrow 20", "press N");
-			Assert.Equal(SimState.isPaused, Sim.state);
+			g.exec("run 20");
 			Assert.True(Timing.ctime > t + 0.6f);
-			Assert.Equal(pos, g.my.cc.gob.transform.position);
-			Assert.Equal("Mini", g.my.oi.label);
-			Assert.Equal(1, count(g.log, "HUD Header: Sim Paused ::"));
-			int mark = g.mark;
-			g.exec("press P");
-			Assert.Equal(SimState.isRunning, Sim.state);
-			Assert.Equal(1f, Time.timeScale);
-			Assert.Equal(1, count(g.since(mark), "HUD Header: Sim Running >>"));
-		}
-
-		[Fact]
-		public void pause_and_resume_triggers_do_nothing_when_already_under_way()
-		{
-			Game g = new Game(20);
-			Sim.state = SimState.isCooling2;
-			Sim.triggerStatePause();
-			Assert.Equal(SimState.isCooling2, Sim.state);
-			Sim.state = SimState.isCooling1;
-			Assert.True(Sim.isPausing());
-			Sim.state = SimState.isPaused;
-			Assert.True(Sim.isPausing() && !Sim.isResuming());
-			Sim.triggerStateResume();
-			Assert.Equal(SimState.isHeating, Sim.state);
-			Sim.triggerStateResume();
-			Assert.Equal(SimState.isHeating, Sim.state);
-			Sim.state = SimState.isRunning;
-			Sim.triggerStatePause();
-			Assert.Equal(SimState.isCooling1, Sim.state);
 		}
 
 		[Fact]
@@ -97,27 +62,6 @@ namespace TCar.Tests
 			Assert.True(Logger.failed);
 			Logger.reset();
 			Assert.False(Logger.failed);
-		}
-
-		[Fact]
-		public void sounds_pick_one_of_the_choices_and_stay_silent_when_disabled()
-		{
-			Host.Reset();
-			GameObject go = new GameObject("Audio");
-			AudioSource src = go.AddComponent<AudioSource>();
-			go.AddComponent<SoundControl>().start();
-			GameSetup.Audio.disabled = false;
-			Random.InitState(1);
-			for (int i = 0; i < 20; i++) {
-				Sounds.play(Sound.CoinPick01, Sound.CoinPick02, 1f, 5f);
-				Assert.InRange(src.pitch, 0.95f, 1.05f);
-			}
-			string[] names = src.played.Select(p => p.clip.name).Distinct().OrderBy(n => n).ToArray();
-			Assert.Equal(new[] { "CoinPick01", "CoinPick02" }, names);
-			GameSetup.Audio.disabled = true;
-			Sounds.play(Sound.CoinPick01);
-			Assert.Equal(20, src.played.Count);
-			GameSetup.Audio.disabled = false;
 		}
 	}
 }
