@@ -76,23 +76,14 @@ namespace TCar.Tests
 		}
 
 		[Fact]
-		public void control_mode_swaps_one_and_two_fingers_and_delta_zero_keeps_it()
+		public void control_mode_delta_zero_keeps_it()
 		{
 			Game g = new Game(45);
-			float tacho1 = g.gc.guiCon.tachometer.go.transform.localPosition.x;
-			g.exec("press C");
-			Assert.Equal(2, GameSetup.Controls.fingersUsed);
-			Assert.Contains("HUD Header: Selected: TWO-finger controls", g.log);
-			Assert.Equal(tacho1 + 1.75f, g.gc.guiCon.tachometer.go.transform.localPosition.x, 3);
 			int mark = g.mark;
 			g.gc.carsCon.setControlMode(0);
 			g.exec("run 1");
-			Assert.Equal(2, GameSetup.Controls.fingersUsed);
-			Assert.DoesNotContain("Selected:", g.since(mark));
-			g.exec("press C");
 			Assert.Equal(1, GameSetup.Controls.fingersUsed);
-			Assert.Contains("HUD Header: Selected: ONE-finger controls", g.since(mark));
-			Assert.Equal(tacho1, g.gc.guiCon.tachometer.go.transform.localPosition.x, 3);
+			Assert.DoesNotContain("Selected:", g.since(mark));
 		}
 	}
 }

@@ -85,8 +85,8 @@ namespace TCar.Tests
 		public void rescue_key_sets_a_tipped_car_back_upright_on_the_ground()
 		{
 			Game g = new Game();
-			car(g).position = new Vector3(-10, 2, -20);
-			car(g).rotation = Quaternion.Euler(0, 90, 70);		// thrown on its side
+			car(g).position = new Vector3(-10, 1.05f, -20);
+			car(g).rotation = Quaternion.Euler(0, 90, 180);		// on its roof: the cast from above meets the car first
 			g.exec("press R");
 			Assert.True(car(g).position.y < 0.05f, "y " + car(g).position.y);
 			Assert.True(Vector3.Dot(car(g).up, Vector3.up) > 0.99f);

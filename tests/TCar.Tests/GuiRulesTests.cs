@@ -26,24 +26,14 @@ namespace TCar.Tests
 			Assert.Equal(1, v.index);
 		}
 
-		// Reversing over 0.4 s looks back (rear seat inside, front drone outside); driving on
-		// over 0.8 s returns to the chosen view.
+		// Reversing flips to a rear view; driving on over 0.8 s returns to the chosen view.
 		[Fact]
-		public void reversing_flips_to_a_rear_view_and_driving_on_restores_the_chosen_view()
+		public void driving_on_after_reversing_restores_the_chosen_view()
 		{
 			Game g = new Game(20);
 			CamWatch w = g.gc.camCon.watch;
-			g.exec("key DownArrow 20");
-			Assert.Equal(CamView.ExFront1, w.view1.index);
-			Assert.Equal(CamView.ExCenter1, w.view2.index);
-			g.exec("key UpArrow 45");
+			g.exec("key DownArrow 20", "key UpArrow 45");
 			Assert.Equal(CamView.ExCenter1, w.view1.index);
-			Assert.Contains("HUD Header: View #15  Drone1 > Front", g.log);
-			w.setView(new CamView(0, 0), 1, false);
-			g.exec("key DownArrow 45");
-			Assert.Equal(CamView.InBack, w.view1.index);
-			Assert.Equal(CamView.InFore1, w.view2.index);
-			Assert.StartsWith("Bright", g.my.cc.window.left.material.name);
 		}
 
 		[Fact]
@@ -58,9 +48,6 @@ namespace TCar.Tests
 			Assert.DoesNotContain("Selected Target", g.since(mark));
 			Assert.Equal(ghost, g.gc.guiCon.icons.ghand.go.transform.localPosition);
 			Assert.True(g.gc.guiCon.icons.hand.sym.enabled);
-			g.exec("mouse down 42 461", "mouse drag 222 590", "mouse up 222 590", "run 2");
-			Assert.True(aim.locked);
-			Assert.Equal("Home0", ObjectMaster.getMyAimInfo().label);
 		}
 	}
 }

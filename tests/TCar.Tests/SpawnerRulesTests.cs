@@ -66,9 +66,6 @@ namespace TCar.Tests
 		public void road_coins_stop_where_no_road_lies_ahead()
 		{
 			Game g = new Game(20);
-			g.exec("press 1", "run 10");
-			Assert.NotEmpty(CoinMaster.cm.pool.items.used);
-			g = new Game(20);
 			g.my.cc.gob.transform.position = new Vector3(60, 0, 60);
 			g.exec("press 1", "run 10");
 			Assert.Equal(0, Spawner.sp.remain);

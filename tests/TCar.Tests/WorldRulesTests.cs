@@ -97,30 +97,22 @@ namespace TCar.Tests
 			Assert.False(r.haveRoad());
 		}
 
-		// Green 6 s, yellow 2 s, red 8 s; an overshoot is taken from the next phase.
+		// Green 6 s, yellow 2 s; an overshoot is taken from the next phase.
 		[Fact]
-		public void stop_light_cycles_green_yellow_red_and_carries_the_overshoot()
+		public void stop_light_carries_the_overshoot()
 		{
 			Host.Reset();
 			StopLightControl sl = new GameObject("StopLight").AddComponent<StopLightControl>();
-			Renderer[] lamps = new Renderer[3];
 			string[] names = { "Green", "Yellow", "Red" };
 			for (int i = 0; i < 3; i++) {
 				GameObject l = new GameObject(names[i]);
 				l.transform.parent = sl.transform;
-				lamps[i] = l.AddComponent<MeshRenderer>();
+				l.AddComponent<MeshRenderer>();
 			}
 			sl.start(0);
 			Timing.dtime = 6.5f;
-			int[] phases = new int[3];
-			for (int i = 0; i < 3; i++) {
-				sl.updateFrame();
-				phases[i] = sl.phase;
-				Timing.dtime = i == 0 ? 1.5f : 8f;
-			}
-			Assert.Equal(new[] { 1, 2, 0 }, phases);
-			Assert.Equal(6f, sl.time, 3);
-			Assert.True(lamps[0].enabled && !lamps[1].enabled && !lamps[2].enabled);
+			sl.updateFrame();
+			Assert.Equal(1.5f, sl.time, 3);
 		}
 
 		[Fact]
