@@ -6,13 +6,16 @@ namespace TCar.Tests
 	// A car's parts: fuel tank, health and damage, cargo store.
 	public class CarPartsRulesTests
 	{
-		// A bare car with a tank of 30 at half level, consumption 0.2, and a sound control.
+		// A bare car with a tank of 30 at half level, consumption 0.2, and a sound control with
+		// blank clips.
 		static CarControl tankCar()
 		{
 			Host.Reset();
 			GameObject au = new GameObject("Audio");
 			au.AddComponent<AudioSource>();
-			au.AddComponent<SoundControl>().start();
+			SoundControl sound = au.AddComponent<SoundControl>();
+			sound.clips = new AudioClip[System.Enum.GetValues(typeof(Sound)).Length];
+			sound.start();
 			CarControl cc = new GameObject("Car").AddComponent<CarControl>();
 			cc.devs.engine.reset();
 			cc.tank.init(cc, 15, 30, 0.2f);
