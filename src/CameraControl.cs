@@ -198,11 +198,11 @@ namespace TCar
 				}
 				if (this.watch.view1.index == CamView.InLeft)
 				{
-					this.mainCam.transform.Rotate(0f, 90f, 0f);
+					this.mainCam.transform.Rotate(0f, 270f, 0f);
 				}
 				if (this.watch.view1.index == CamView.InRight)
 				{
-					this.mainCam.transform.Rotate(0f, 270f, 0f);
+					this.mainCam.transform.Rotate(0f, 90f, 0f);
 				}
 			}
 			this.skyCam.transform.localRotation = this.mainCam.transform.localRotation;

@@ -110,8 +110,8 @@ namespace TCar
 		getAimCar()
 		{
 			ObjectInfo oi = ObjectMaster.getMyAimInfo();
-			// Null for any non-car aim, so callers must check.
-			CarControl cc = oi.oclass == ObjectClass.Cars ? (CarControl) oi.ocon : null;
+			// Null when nothing or a non-car is aimed, so callers must check.
+			CarControl cc = oi != null && oi.oclass == ObjectClass.Cars ? (CarControl) oi.ocon : null;
 			
 			if(cc == null) {
 				Debug.LogWarning("CarMaster.getAimCar() Aimed Object has no CarController !");

@@ -31,9 +31,8 @@ public void itemsToScreenRatio () {
 
 	for (int ii = 0; ii < items.Length; ii++) {				// And move them over.
 		Vector3 pos = items [ii].transform.localPosition;
-		// Moves each item toward or away from the centre by its x sign; an item at x=0 gets Sign
-		// +1 and still moves.
-		items [ii].transform.localPosition = new Vector3 (pos.x - Mathf.Sign (pos.x) * space, pos.y, pos.z);
+		// Moves each item toward or away from the centre by its x sign; an item at x=0 stays.
+		items [ii].transform.localPosition = new Vector3 (pos.x - System.Math.Sign (pos.x) * space, pos.y, pos.z);
 	}
 }
 

@@ -76,9 +76,8 @@ namespace TCar
             // Door and range flags from an earlier trip must not carry over into a new story.
             trip.clearFlags();
             if (story == GuyStory.Nothing) phase = GuyPhase.Nothing;
-            // BusTrip enters FindBusStop directly, so the 3 s wait counts from the existing
-            // timestamp. For a fresh guy that is 0.
-            if (story == GuyStory.BusTrip) phase = GuyPhase.FindBusStop;
+            // BusTrip enters StartBusTrip, which restarts the timer for the 3 s search.
+            if (story == GuyStory.BusTrip) phase = GuyPhase.StartBusTrip;
         }
 
         //--------------------------------------------------------------

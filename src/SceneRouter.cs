@@ -44,7 +44,7 @@ namespace TCar
             // set point destination (source=bus door sill) behind the source gameobject
             Vector3 offset = (goal.me.transform.position - go.transform.position).normalized * distance;
             // done
-            goal.reset(go, SceneGoalType.BusDoor, offset);
+            goal.reset(go, type, offset);
         }
 
         //--------------------------------------------------------------

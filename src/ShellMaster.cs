@@ -39,11 +39,10 @@ public class ShellMaster : MonoBehaviour {
 	// *** *** *** ***
 
 	private static void loadList(Transform root) {
-		int i = 0;
 		shells = new List<ShellInfo>();
-		// i counts every child, with or without a ShellInfo, and the name check compares against
-		// that position.
-		foreach (Transform shellTf in root) { shellAdd(i++, shellTf.GetComponent<ShellInfo>()); }
+		// Each shell gets its list position, so children without a ShellInfo are skipped, and the
+		// name check compares against that position.
+		foreach (Transform shellTf in root) { shellAdd(shells.Count, shellTf.GetComponent<ShellInfo>()); }
 		// The root must carry a ShellMaster component, and its inspector array mirrors the list.
 		root.gameObject.GetComponent<ShellMaster>().shellInfos = shells.ToArray();
 	}

@@ -165,9 +165,10 @@ namespace TCar
                 // check
                 if (!cm.router.haveRoad()) 
                 {
-                    // The wave ends early without counting an item. updateFrame stops because
-                    // remain is 0.
+                    // The wave ends early without counting an item and goes idle, so the next
+                    // wave can start.
                     remain = 0; // stop run !
+                    run = SpawnRun.Idle;
                     return;
                 }
             }

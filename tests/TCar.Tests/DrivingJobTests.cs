@@ -130,6 +130,9 @@ namespace TCar.Tests
 			g.exec("key V 20", "run 5");
 			Assert.Contains("HUD Header: View #21  Drone2 > Rear", g.since(mark));
 			Assert.DoesNotContain("View #22", g.since(mark));		// a hold jumps once
+			g.exec("key V 20", "run 5", "press V", "run 3", "press V", "run 3", "press V", "run 3");
+			Assert.Contains("View #3  Driver > Left", g.log);
+			Assert.True(Vector3.Dot(g.gc.guiCon.mainCamera.transform.forward, -car(g).right) > 0.99f);
 		}
 
 		[Fact]
@@ -195,6 +198,11 @@ namespace TCar.Tests
 			Assert.Equal(5, Scoring.score);
 			Assert.Equal("5", Scoring.text.text);
 			clean(g);
+			// A new trip searches 3 s from its start, however old the guy's timer.
+			GuyControl guy = g.gc.crowdCon.guys[1];
+			guy.startStory(GuyStory.BusTrip);
+			g.exec("run 2");
+			Assert.Equal(GuyPhase.FindBusStop, guy.phase);
 		}
 
 		[Fact]

@@ -178,5 +178,21 @@ namespace TCar.Tests
 			Timing.ctime = 9.01f;
 			Assert.True(trip.phaseSince(5));
 		}
+
+		// A child without a ShellInfo takes no list position.
+		[Fact]
+		public void shells_take_their_list_position_past_a_plain_child()
+		{
+			Host.Reset();
+			GameObject shells = new GameObject("Shells");
+			shells.transform.parent = new GameObject("SceneStatic").transform;
+			shells.AddComponent<ShellMaster>();
+			new GameObject("Plain").transform.parent = shells.transform;
+			GameObject aim = new GameObject("Aim");
+			aim.transform.parent = shells.transform;
+			aim.AddComponent<ShellInfo>();
+			ShellMaster.init();
+			Assert.Equal(0, ShellMaster.getShell(ShellType.Aim).index);
+		}
 	}
 }
