@@ -33,8 +33,7 @@ public class CarSteering : MonoBehaviour {
        Vector3 s0 = mainCam.ScreenToViewportPoint(spos);
        // Places the point one unit in front of the gui camera.
        s0.z = 1f;
-       Vector3 g = guiCam.ViewportToWorldPoint(s0);
-       return g;
+       return guiCam.ViewportToWorldPoint(s0);
     }
 }
 

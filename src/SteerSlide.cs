@@ -150,27 +150,24 @@ public class SteerSlide {
        Vector3 boxp = box.go.transform.position;
        Vector3 pivp = pivo.sp - boxp;
        Vector3 knbp = pos - boxp;
-       float knbx = box.rad.x;
-       float piox = box.rad.x;
-       float knby = box.rad.y;
-       float pioy = box.rad.y;
+       float rx = box.rad.x;
+       float ry = box.rad.y;
 
        // An x only axis moves the pivot along x and the knob along y; the pivot-to-knob distance
        // is the input read later.
        if(ax.on & !ay.on){
-          pivp = new Vector3(Mathf.Clamp(knbp.x, -knbx, knbx), pivp.y, pivp.z);
-          knbp = new Vector3(pivp.x, Mathf.Clamp(knbp.y, -pioy, pioy), knbp.z);
+          pivp = new Vector3(Mathf.Clamp(knbp.x, -rx, rx), pivp.y, pivp.z);
+          knbp = new Vector3(pivp.x, Mathf.Clamp(knbp.y, -ry, ry), knbp.z);
        }
 
        if(ay.on & !ax.on){
-          pivp = new Vector3(pivp.x, Mathf.Clamp(knbp.y, -knby, knby), pivp.z);
-          knbp = new Vector3(Mathf.Clamp(knbp.x, -piox, piox), pivp.y, knbp.z);
+          pivp = new Vector3(pivp.x, Mathf.Clamp(knbp.y, -ry, ry), pivp.z);
+          knbp = new Vector3(Mathf.Clamp(knbp.x, -rx, rx), pivp.y, knbp.z);
        }
 
        // With both axes the pivot stays put and the knob is clamped inside the box.
        if(ax.on & ay.on){
-          pivp = new Vector3(pivp.x, pivp.y, pivp.z);
-          knbp = new Vector3(Mathf.Clamp(knbp.x, -piox, piox), Mathf.Clamp(knbp.y, -pioy, pioy), knbp.z);
+          knbp = new Vector3(Mathf.Clamp(knbp.x, -rx, rx), Mathf.Clamp(knbp.y, -ry, ry), knbp.z);
        }
 
        pivo.go.transform.position = boxp + pivp;
@@ -182,18 +179,18 @@ public class SteerSlide {
            if(ax.on){
               // The x axis link reads the vertical gap between knob and pivot, and the y link
               // reads the horizontal gap, matching centerKnob.
-              float aw = knob.go.transform.position.y - pivo.go.transform.position.y;
-              addAction(cc, ax, aw);
+              float amp = knob.go.transform.position.y - pivo.go.transform.position.y;
+              addAction(cc, ax, amp);
            }
            if(ay.on){
-              float aw = knob.go.transform.position.x - pivo.go.transform.position.x; 
-              addAction(cc, ay, aw);
+              float amp = knob.go.transform.position.x - pivo.go.transform.position.x; 
+              addAction(cc, ay, amp);
            }
        }
    }
 
    private void addAction(CarControl cc, SteerAxis axis, float amp){
-       bool p = true;
+       bool agile = true;
        float rx = box.rad.x;  // half width = radius x
        float ry = box.rad.y;  // radius y
        // Reverse uses half the y travel, so full reverse is reached at half the forward drag.
@@ -206,7 +203,7 @@ public class SteerSlide {
           // Example: amp 0.6 with rx 1.2 gives 0.5 of the turn limit.
           float xs = Mathf.Clamp(length/rx, -1f, 1f);
           cc.actions.turnAuto += xs * cc.motion.turn.limit.y;
-          cc.motion.turn.agile |= p;
+          cc.motion.turn.agile |= agile;
        }
 
        if(axis.link == SteerLink.Speed){

@@ -125,7 +125,7 @@ public class SteerWheel {
    }
 
    public void addActions(CarControl cc){
-       bool p = true;
+       bool agile = true;
 
        if(state == SteerHand.Hold){
           Vector2 sDir = (joy.sp1 - joy.sp0) * -1f;
@@ -133,11 +133,11 @@ public class SteerWheel {
           // Dot of the finger-to-centre direction and the car's side arrow: 1 or -1 gives full
           // turn, 0 gives none.
           float dot = Vector3.Dot(cDir.normalized, sDir.normalized);
-          float tth = Mathf.Abs(dot);
+          float absDot = Mathf.Abs(dot);
 
-          if(tth > 0f){
-             cc.actions.turnAuto += dot * cc.motion.turn.limit.y * 1f;
-             cc.motion.turn.agile |= p;
+          if(absDot > 0f){
+             cc.actions.turnAuto += dot * cc.motion.turn.limit.y;
+             cc.motion.turn.agile |= agile;
           }
 
           // Speed control
@@ -150,20 +150,20 @@ public class SteerWheel {
              // 0.75.
              float rat = hMag/(Screen.height * rMul);
              float spr = 0f;
-             float delay = rat - 1f;
-             float delaa = Mathf.Abs(delay);
+             float offset = rat - 1f;
+             float offsetAbs = Mathf.Abs(offset);
              float coMul = dMag;
 
              // Within 5 percent of the radius there is a dead band and speed is left unchanged.
-             if(delaa >= 0.05f){
-                if(delay < 0){
-                   // Inside the circle means forward. From the example, delay -0.25 times 2.4 is
+             if(offsetAbs >= 0.05f){
+                if(offset < 0){
+                   // Inside the circle means forward. From the example, offset -0.25 times 2.4 is
                    // 0.6 of the forward limit.
-                   spr = Mathf.Clamp01(-delay * coMul);
+                   spr = Mathf.Clamp01(-offset * coMul);
                    speedAim = cc.motion.fore.limit.y * spr;
                    cc.devs.engine.pedal = 1f;
                 }else{
-                   spr = Mathf.Clamp01(delay * coMul);
+                   spr = Mathf.Clamp01(offset * coMul);
                    speedAim = cc.motion.fore.limit.x * spr;
                 }
                 speedSet = true;
