@@ -100,8 +100,8 @@ namespace TCar
 			{
 				// Cosine curve of the fade time; once it drops below 0.75 (near x 0.93 s) charge
 				// is zeroed and the coin blinks.
-				float num = Mathf.Clamp01(Mathf.Cos(this.x * 3.14159274f / 3f) * 1.8f);
-				if (num < 0.75f)
+				float fade = Mathf.Clamp01(Mathf.Cos(this.x * Mathf.PI / 3f) * 1.8f);
+				if (fade < 0.75f)
 				{
 					this.charge = 0f;
 				}
@@ -118,11 +118,11 @@ namespace TCar
 		{
 			if (this.state == CoinState.Active)
 			{
-				float num = Vector3.Distance(source.transform.position, this.go.transform.position);
+				float distance = Vector3.Distance(source.transform.position, this.go.transform.position);
 				// Called from outside with the reference object; leaving rangeSurvive with no
 				// charge left fades the coin.
-				this.charged = (num <= CoinPool.cp.rangeCharge);
-				this.survives = (num <= CoinPool.cp.rangeSurvive);
+				this.charged = (distance <= CoinPool.cp.rangeCharge);
+				this.survives = (distance <= CoinPool.cp.rangeSurvive);
 				if (!this.survives && this.charge <= 0f)
 				{
 					this.setState(CoinState.Fading, 1.5f, 0, 5f);
@@ -133,10 +133,10 @@ namespace TCar
 		private void process(float dt)
 		{
 			// With zero charge the renderers toggle every frame, a blink.
-			bool enabled = (this.charge != 0f) ? true : ((this.frame++ & 1) == 1);
-			this.fore.enabled = enabled;
-			this.ring.enabled = enabled;
-			this.back.enabled = enabled;
+			bool visible = this.charge != 0f || (this.frame++ & 1) == 1;
+			this.fore.enabled = visible;
+			this.ring.enabled = visible;
+			this.back.enabled = visible;
 			this.goi.transform.Rotate(0f, this.aspeed * dt, 0f);
 			this.go.GetComponent<Rigidbody>().AddForce(0f, -this.gravity * dt, 0f);
 		}
@@ -162,11 +162,11 @@ namespace TCar
 
 		private void OnTriggerEnter(Collider other)
 		{
-			CarControl componentInParent = other.GetComponentInParent<CarControl>();
-			if (componentInParent != null)
+			CarControl cc = other.GetComponentInParent<CarControl>();
+			if (cc != null)
 			{
 				// OR-ing keeps a set flag until update consumes it.
-				this.collected |= componentInParent.taken;
+				this.collected |= cc.taken;
 			}
 		}
 

@@ -93,7 +93,6 @@ namespace TCar
 				
 				if( node.Value.state == CoinState.Free ) {
 					items.freeOne(node.Value);
-					continue;
 				}				
 				
 			}

@@ -44,11 +44,11 @@ namespace TCar
 				if (this.dt == DamageType.Gear)
 				{
 					// Average per impact, halved; e.g. two gear impacts of 0.4 and 0.6 give 0.25.
-					this.volume = this.value1 * 0.5f / (float)this.count;
+					this.volume = this.value1 * 0.5f / this.count;
 				}
 				if (this.dt == DamageType.Body)
 				{
-					this.volume = (this.value1 + this.value2) * 0.5f / (float)this.count;
+					this.volume = (this.value1 + this.value2) * 0.5f / this.count;
 				}
 			}
 		}
@@ -56,33 +56,33 @@ namespace TCar
 		public void playSounds()
 		{
 			// Volume is clamped to 0..1; more impacts add more sound layers.
-			float num = Mathf.Clamp01(this.volume);
-			if (num > 0f)
+			float level = Mathf.Clamp01(this.volume);
+			if (level > 0f)
 			{
 				if (this.dt == DamageType.Gear)
 				{
 					if (this.count >= 1)
 					{
-						Sounds.play(Sound.BfxPunch06, num);
+						Sounds.play(Sound.BfxPunch06, level);
 					}
 					if (this.count >= 2)
 					{
-						Sounds.play(Sound.BfxPunch07, num);
+						Sounds.play(Sound.BfxPunch07, level);
 					}
 				}
 				if (this.dt == DamageType.Body)
 				{
 					if (this.count >= 1)
 					{
-						Sounds.play(Sound.BfxNoisyCrash04, num * 0.6f);
+						Sounds.play(Sound.BfxNoisyCrash04, level * 0.6f);
 					}
 					if (this.count >= 2)
 					{
-						Sounds.play(Sound.BfxNoisyCrashDn02, num * 0.8f);
+						Sounds.play(Sound.BfxNoisyCrashDn02, level * 0.8f);
 					}
 					if (this.count >= 3)
 					{
-						Sounds.play(Sound.BfxNoisyExp02, num * 1f);
+						Sounds.play(Sound.BfxNoisyExp02, level * 1f);
 					}
 				}
 			}

@@ -11,13 +11,13 @@ namespace TCar
 		{
 			// "Complex" is tested second, so it wins over a wheel collider in the same contact.
 			this.dt = DamageType.Unknown;
-			string name = cp.thisCollider.name;
-			string name2 = cp.otherCollider.name;
-			if (name.StartsWith("Wheel") | name2.StartsWith("Wheel"))
+			string thisName = cp.thisCollider.name;
+			string otherName = cp.otherCollider.name;
+			if (thisName.StartsWith("Wheel") | otherName.StartsWith("Wheel"))
 			{
 				this.dt = DamageType.Gear;
 			}
-			if (name.Equals("Complex") | name2.Equals("Complex"))
+			if (thisName.Equals("Complex") | otherName.Equals("Complex"))
 			{
 				this.dt = DamageType.Body;
 			}

@@ -36,61 +36,60 @@ namespace TCar
 			{
 				return;
 			}
-			GameObject gameObject = base.gameObject;
-			Vector3 vector = gameObject.transform.forward;
-			Vector3 v = -gameObject.transform.up;
+			Vector3 forward = base.transform.forward;
+			Vector3 down = -base.transform.up;
 			this.body.clear();
 			this.gear.clear();
 			this.updateContacts(co);
-			int num = co.contacts.Length;
-			float magnitude = co.relativeVelocity.magnitude;
+			int contactCount = co.contacts.Length;
+			float impactSpeed = co.relativeVelocity.magnitude;
 			Vector3 velocity = this.gameObject.GetComponent<Rigidbody>().velocity;
 			// Impact size comes from how much the velocity direction changed since the last
 			// collision; 1 - dot is 0 when unchanged, 2 when reversed.
-			float num2 = Vector3.Dot(velocity.normalized, this.velLast.normalized);
+			float dirDot = Vector3.Dot(velocity.normalized, this.velLast.normalized);
 			this.velLast = velocity;
-			float b = 1f - num2;
+			float dirChange = 1f - dirDot;
 			// Body sounds need a change above 0.02; gear needs a stronger one above 0.2.
-			if (b > 0.02f)
+			if (dirChange > 0.02f)
 			{
-				float num3 = b * 0.5f;
+				float halfChange = dirChange * 0.5f;
 				// Only the first three contacts are scored for body, the first two for gear.
-				if (num >= 1 & this.contacts[0].dt == DamageType.Body)
+				if (contactCount >= 1 & this.contacts[0].dt == DamageType.Body)
 				{
-					float impact = Vector3.Dot(vector, co.contacts[0].normal);
-					this.body.addImpact(impact, num3);
+					float impact = Vector3.Dot(forward, co.contacts[0].normal);
+					this.body.addImpact(impact, halfChange);
 				}
-				if (num >= 2 & this.contacts[1].dt == DamageType.Body)
+				if (contactCount >= 2 & this.contacts[1].dt == DamageType.Body)
 				{
-					float impact2 = Vector3.Dot(vector, co.contacts[1].normal);
-					this.body.addImpact(impact2, num3);
+					float impact2 = Vector3.Dot(forward, co.contacts[1].normal);
+					this.body.addImpact(impact2, halfChange);
 				}
-				if (num >= 3 & this.contacts[2].dt == DamageType.Body)
+				if (contactCount >= 3 & this.contacts[2].dt == DamageType.Body)
 				{
-					float impact3 = Vector3.Dot(vector, co.contacts[2].normal);
-					this.body.addImpact(impact3, num3);
+					float impact3 = Vector3.Dot(forward, co.contacts[2].normal);
+					this.body.addImpact(impact3, halfChange);
 				}
 				this.body.updateVolume();
 				this.body.playSounds();
 			}
-			if (b > 0.2f)
+			if (dirChange > 0.2f)
 			{
-				if (num >= 1 & this.contacts[0].dt == DamageType.Gear)
+				if (contactCount >= 1 & this.contacts[0].dt == DamageType.Gear)
 				{
 					// Scales by how far the normal differs from straight down under the car, times
 					// impact speed.
-					float num4 = (1f - Vector3.Dot(v, co.contacts[0].normal)) * magnitude;
-					if (num4 > 0.15f)
+					float gearImpact = (1f - Vector3.Dot(down, co.contacts[0].normal)) * impactSpeed;
+					if (gearImpact > 0.15f)
 					{
-						this.gear.addImpact(num4, num4);
+						this.gear.addImpact(gearImpact, gearImpact);
 					}
 				}
-				if (num >= 2 & this.contacts[1].dt == DamageType.Gear)
+				if (contactCount >= 2 & this.contacts[1].dt == DamageType.Gear)
 				{
-					float num5 = (1f - Vector3.Dot(v, co.contacts[1].normal)) * magnitude;
-					if (num5 > 0.15f)
+					float gearImpact2 = (1f - Vector3.Dot(down, co.contacts[1].normal)) * impactSpeed;
+					if (gearImpact2 > 0.15f)
 					{
-						this.gear.addImpact(num5, num5);
+						this.gear.addImpact(gearImpact2, gearImpact2);
 					}
 				}
 				this.gear.updateVolume();
@@ -105,8 +104,8 @@ namespace TCar
 		private void updateContacts(Collision co)
 		{
 			// At most 8 contacts are typed; extra contacts keep their old type.
-			int num = Mathf.Min(co.contacts.Length, this.contacts.Length);
-			for (int i = 0; i < num; i++)
+			int count = Mathf.Min(co.contacts.Length, this.contacts.Length);
+			for (int i = 0; i < count; i++)
 			{
 				this.contacts[i].setType(co.contacts[i]);
 			}

@@ -76,8 +76,7 @@ namespace TCar
 			if (this.state == GoodState.Active && this.touched)
 			{
 				this.touched = false;
-				bool flag = CarMaster.collectGood(this);
-				if (flag)
+				if (CarMaster.collectGood(this))
 				{
 					this.collected();
 				}
@@ -138,10 +137,10 @@ namespace TCar
 
 		private void OnTriggerEnter(Collider other)
 		{
-			CarControl componentInParent = other.GetComponentInParent<CarControl>();
-			if (componentInParent != null)
+			CarControl cc = other.GetComponentInParent<CarControl>();
+			if (cc != null)
 			{
-				this.touched |= componentInParent.taken;
+				this.touched |= cc.taken;
 			}
 		}
 
@@ -150,17 +149,17 @@ namespace TCar
 			if (this.state == GoodState.Active)
 			{
 				// Volume hits 1 at relative speed about 3.1; the pitches rise with speed.
-				float num = Mathf.Clamp01(c.relativeVelocity.magnitude * 0.32f);
-				float num2 = 0.5f + Mathf.Clamp01(c.relativeVelocity.magnitude * 0.2f);
-				float num3 = 0.45f + Mathf.Clamp01(c.relativeVelocity.magnitude * 0.07f);
+				float volume = Mathf.Clamp01(c.relativeVelocity.magnitude * 0.32f);
+				float pitchBump = 0.5f + Mathf.Clamp01(c.relativeVelocity.magnitude * 0.2f);
+				float pitchBoing = 0.45f + Mathf.Clamp01(c.relativeVelocity.magnitude * 0.07f);
 				// Even and odd pool slots use different bump sounds.
 				if ((this.index & 1) == 0)
 				{
-					Sounds.play(Sound.BfxBoingUp01, num, num3, 5f);
+					Sounds.play(Sound.BfxBoingUp01, volume, pitchBoing, 5f);
 				}
 				if ((this.index & 1) == 1)
 				{
-					Sounds.play(Sound.BfxBumpDamp01, num, num2, 5f);
+					Sounds.play(Sound.BfxBumpDamp01, volume, pitchBump, 5f);
 				}
 			}
 		}

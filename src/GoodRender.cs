@@ -32,7 +32,7 @@ namespace TCar
 		public void update()
 		{
 			// At full alpha stays on; otherwise alternates each frame.
-			this.on = ((this.alpha >= 1f) ? true : ((this.frame++ & 1) == 1));
+			this.on = this.alpha >= 1f || (this.frame++ & 1) == 1;
 			if (this.on != this.on0)
 			{
 				this.gc.ball.enable(this.on);
