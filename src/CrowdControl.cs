@@ -46,19 +46,19 @@ namespace TCar
         private void setupGuys()
         {
             // Fahrgäste
-            Transform q0 = GameObject.Find("Crowd/Guys").transform;
+            Transform guysRoot = GameObject.Find("Crowd/Guys").transform;
             // Both roots must exist, or .transform throws.
-            Transform q1 = GameObject.Find("Crowd/Goals").transform;
-            guys = new GuyControl[q0.childCount];
-            for (int i = 0; i < q0.childCount; ++i)
+            Transform goalsRoot = GameObject.Find("Crowd/Goals").transform;
+            guys = new GuyControl[guysRoot.childCount];
+            for (int i = 0; i < guysRoot.childCount; ++i)
             {
                 // load external head, body and eye textures randomly
-                GuyControl guyTex = PeopleCon.Load(q0.GetChild(i).gameObject.GetComponent<GuyControl>());
+                GuyControl guyTex = PeopleCon.Load(guysRoot.GetChild(i).gameObject.GetComponent<GuyControl>());
                 // clone esd gobs
                 guys[i] = guyTex; 
                 // The pointer is assigned before start. goal.init resets go but leaves pointer
                 // untouched.
-                guys[i].router.goal.pointer = PeopleCon.newPointer(i, q1);
+                guys[i].router.goal.pointer = PeopleCon.newPointer(i, goalsRoot);
                 // start sets story to Nothing, so startStory must come after it.
                 guys[i].start(sc, this); 
                 // Toggle in Editor: State Betreten der Szene

@@ -192,7 +192,7 @@ public void updateInputs (CarActions actions) {
 private void addInputs_ofOnePointer (CarActions actions,  // Controls statements collector.
 									bool down, bool hold, bool rels,
 									Vector3 spos,
-									bool doubleTap) {		// Not touch-mode.
+									bool isMouse) {		// Not touch-mode.
 	// Every flag below is ORed with this, so two pointers on the same icon set it once and one
 	// pointer can never clear another's press.
 	bool casting = true;

@@ -63,9 +63,9 @@ public void init (GuiController gc, CarsControl cc) {
 	tacho.init   (this, gc.tachometer.go);			// Init to control behaviours.
 	fuelo.init   (this, gc.fuelometer.go);			// Init to control behaviours.
 
-	// Reads message lines 0, 2 and 3, so GuiMessager must be set up before init.
-	footer1.init (this, GuiMessager.lines [2].go);	// Init to message footer.
-	footer2.init (this, GuiMessager.lines [3].go);	// Init to message footer.
+	// Reads the header and footer message lines, so GuiMessager must be set up before init.
+	footer1.init (this, GuiMessager.lines [(int) GTextArea.Footer1].go);	// Init to message footer.
+	footer2.init (this, GuiMessager.lines [(int) GTextArea.Footer2].go);	// Init to message footer.
 
 	slide1.init  (this, cc.steering.slides.ss1.box.go);	// Init to control settings.
 	slide2.init  (this, cc.steering.slides.ss2.box.go);	// Init to control settings.
@@ -87,7 +87,7 @@ public void init (GuiController gc, CarsControl cc) {
 	bon3.init    (this, gc.items.bon3);				// Init to control clusters
 	rose.init    (this, gc.items.rose);				// Init to control clusters
 	heart.init   (this, gc.items.heart);			// Init to control clusters
-	header.init  (this, GuiMessager.lines [0].go);	// Init to message header.
+	header.init  (this, GuiMessager.lines [(int) GTextArea.Header].go);	// Init to message header.
 	frames.init  (this, gc.items.frames);			// Init to control clusters
 	hand.init    (this, gc.items.hand);				// Init to control clusters
 	dialog.init  (this, gc.items.dialog);			// Init to control clusters

@@ -78,19 +78,19 @@ namespace TCar
         public bool busArrivedS1()
         {
             // False while no start stop is set.
-            return (bstop1 != null) ? bstop1.busArrived : false;
+            return bstop1 != null && bstop1.busArrived;
         }
 
         //--------------------------------------------------------------
 
         public bool busArrivedS2()
         {
-            int in1 = (bstop1 == null) ? -1 : bstop1.id;
+            int id1 = (bstop1 == null) ? -1 : bstop1.id;
             // A missing stop maps to -1. The bus must reach a stop other than the start one before
             // the guy can leave.
-            int in2 = (bstop2 == null) ? -1 : bstop2.id;
+            int id2 = (bstop2 == null) ? -1 : bstop2.id;
             // b2 arrival and different from b1.
-            return (bstop2 != null) && bstop2.busArrived  &  (in1 != in2);  // must be different from start stop which is now outside interesting range
+            return (bstop2 != null) && bstop2.busArrived  &  (id1 != id2);  // must be different from start stop which is now outside interesting range
         }
     }
 }

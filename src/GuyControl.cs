@@ -192,17 +192,17 @@ namespace TCar
                             if (cc.trip.busDoorsFree & cc.trip.busLeaveFlow())
                             {
                                 // The exit uses the same door trigger as boarding.
-                                GameObject din = sc.theBus.doorTrigger.gameObject;
+                                GameObject door = sc.theBus.doorTrigger.gameObject;
                                 GameObject dot = router.goal.pointer;
                                 // offset point 2m ahead of opened door
-                                dot.transform.position = din.transform.position + din.transform.forward*2;
-                                dot.transform.rotation = din.transform.rotation;
+                                dot.transform.position = door.transform.position + door.transform.forward*2;
+                                dot.transform.rotation = door.transform.rotation;
                                 // With the pointer as goal, the guy walks about 2 units out and
                                 // stops once within 0.5.
                                 router.setGoal(dot, SceneGoalType.Other, 0);
                                 // overwrite movement position data
-                                gameObject.transform.position = din.transform.position; 
-                                gameObject.transform.rotation = din.transform.rotation; 
+                                gameObject.transform.position = door.transform.position; 
+                                gameObject.transform.rotation = door.transform.rotation; 
                                 // The position is set before reactivation, so the guy appears at
                                 // the door rather than where it boarded.
                                 gameObject.SetActive(true);
@@ -249,7 +249,7 @@ namespace TCar
             // distance
             goal.distanz = Vector3.Distance(t1.position, goal.go.transform.position);
             // The goal counts as reached within 0.5 units.
-            goal.reached = (goal.distanz < 0.5f) ? true : false;
+            goal.reached = goal.distanz < 0.5f;
             
             // I - Walking by colliding or goal reached
             if (move0 == GuyMoveState.Walking   &&   (move.hits || goal.reached)) 
