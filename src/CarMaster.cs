@@ -145,8 +145,7 @@ namespace TCar
 		public static bool
 		unloadItem(ItemType type)
 		{
-			bool loaded = selector.getMyCar().cc.store.unloadItem(type);
-			return loaded;
+			return selector.getMyCar().cc.store.unloadItem(type);
 		}
 		
 		
@@ -240,7 +239,7 @@ namespace TCar
 			ObjectInfo oiCar = CarMaster.getMyCarInfo();
 	
 			
-			if( assumption(oiAim, oiCar) == false ) {
+			if( !bothKnown(oiAim, oiCar) ) {
 				return;
 			}
 							
@@ -253,11 +252,11 @@ namespace TCar
 			}
 			else {
 				
-				float distory = Vector3.Distance(oiCar.gob.transform.position, oiAim.gob.transform.position);
+				float distance = Vector3.Distance(oiCar.gob.transform.position, oiAim.gob.transform.position);
 				// Gap between the two surfaces. Centres 5 apart with radii 1.5 and 1 give 2.5,
 				// which counts as far.
-				float distain = distory - oiCar.radius - oiAim.radius;
-				bool aimNear = distain < 2;
+				float gap = distance - oiCar.radius - oiAim.radius;
+				bool aimNear = gap < 2;
 				
 				if(aimNear) {	
 					location = CarAimLoc.isNear;
@@ -295,7 +294,7 @@ namespace TCar
 		
 
 		bool
-		assumption(ObjectInfo oi1, ObjectInfo oi2)
+		bothKnown(ObjectInfo oi1, ObjectInfo oi2)
 		{			
 			if( oi1 != null  &&  oi2 != null ) {				
 				return true;

@@ -172,7 +172,7 @@ public class CarsControl : MonoBehaviour {
 
         // Every object in the scene is scanned; only names starting with RoadK are taken as roads.
         GameObject[] ga = GameObject.FindObjectsOfType<GameObject>();
-        GameObject ls = GameObject.Find("Cars");
+        GameObject carsRoot = GameObject.Find("Cars");
 
         for(int i=0; i < ga.Length; i++) {
             if(ga[i].name.StartsWith("RoadK"))
@@ -181,8 +181,8 @@ public class CarsControl : MonoBehaviour {
         mapper.mapRoads();
         // Each child of Cars becomes a car, and its index is the car id used for start() and the
         // arrow colour.
-        for(int i = 0; i < ls.transform.childCount; i++) {
-            GameObject go = ls.transform.GetChild(i).gameObject;
+        for(int i = 0; i < carsRoot.transform.childCount; i++) {
+            GameObject go = carsRoot.transform.GetChild(i).gameObject;
             Car car = new Car();
             car.assignComponents(go, i);
             cars.Add(car);

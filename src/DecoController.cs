@@ -152,10 +152,9 @@ namespace TCar
         {
             // The probe runs along dCam's tilted forward. The 24..29 units shrink to roughly
             // 17..20.5 units horizontally for a level camera.
-            float dx = Random.Range(24f, 29f); // minimum distance to camera 
-            Vector3 p = t.position + t.forward * dx;
-            bool isFree = isGroundBelow(p); 
-            return isFree;  
+            float dist = Random.Range(24f, 29f); // minimum distance to camera 
+            Vector3 p = t.position + t.forward * dist;
+            return isGroundBelow(p);
         }
 
         //--------------------------------------------------------------
@@ -165,7 +164,7 @@ namespace TCar
             // shift the source point higher above the object position
             bool isHit = Physics.Raycast(pos+Vector3.up*50, Vector3.down, out dRayHit, 200);
             // double check if there is a collider on an object which is located on special layer
-            bool hasGdCol = dRayHit.collider == null ? false : dRayHit.collider.gameObject.layer == LayerVals.isGround;
+            bool hasGdCol = dRayHit.collider != null && dRayHit.collider.gameObject.layer == LayerVals.isGround;
             
             // Without a layer mask, the ray stops at the first collider of any layer. Anything
             // above the ground therefore blocks placement, because only a ground-layer hit counts

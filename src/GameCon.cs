@@ -5,12 +5,12 @@ namespace TCar
 {
 	public static class GameCon
 	{
-		// Logs the name, then runs the subsystem's start. n is the subsystem's depth in the start
+		// Logs the name, then runs the subsystem's start. depth is the subsystem's level in the start
 		// log: each level indents its line by two spaces (0 = top level).
 		public static void
-		Start(Action start, string name, int n)
+		Start(Action start, string name, int depth)
 		{
-			Debug.Log(new string(' ', n * 2) + "Start " + name);
+			Debug.Log(new string(' ', depth * 2) + "Start " + name);
 			start();
 		}
 	}

@@ -102,7 +102,7 @@ namespace TCar
 			
 			carsCon.updateFrame();
 
-			if ( Sim.pausing == false ) {
+			if ( !Sim.pausing ) {
 
 				crowdCon.updateFrame();
 				sceneCon.updateFrame();
@@ -142,7 +142,7 @@ namespace TCar
 		{	
 			//	Physics Framerate Game Update
 			
-			if(started == false) 
+			if(!started) 
 				return;
 		}
 		
@@ -158,7 +158,7 @@ namespace TCar
 		{
 			//	Camera Management
 			
-			if(Sim.pausing == false) {
+			if(!Sim.pausing) {
 				camCon.updateFrame();
 			}
 			

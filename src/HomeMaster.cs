@@ -36,8 +36,7 @@ public class HomeMaster {
 	public static HomeControl getAimHome() {
 		ObjectInfo oi = ObjectMaster.getMyAimInfo();
 		// Returns null whenever the current aim is not of class Houses.
-		HomeControl hc = oi.oclass == ObjectClass.Houses ? (HomeControl)oi.ocon : null;
-		return hc;
+		return oi.oclass == ObjectClass.Houses ? (HomeControl)oi.ocon : null;
 	}
 
 	// Load and init the controller classes of all House-GameObjects

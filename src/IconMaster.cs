@@ -15,14 +15,12 @@ public class IconMaster {
 	}
 
 	public static IconControl getIcon(IconType t) {
-		int  i = (int)t;
 		// The enum value is the list index, so IconType order must match the order of icon
 		// children under Game/Icons. A value past the end throws.
-		return icons[i];
+		return icons[(int)t];
 	}
 	public static Sprite getSpriteOf(IconType t) {
-		int  i = (int)t;
-		return icons[i].sprite;
+		return icons[(int)t].sprite;
 	}
 
 	// Load and init the controller classes of all Icon-GameObjects

@@ -18,10 +18,9 @@ public class ItemMaster {
 	}
 
 	public static ItemControl itemControl(ItemType t) {
-		int  i = (int)t;
 		// The enum value is the list position, so ItemType order must follow the children under
 		// Game/Items.
-		return items[i];
+		return items[(int)t];
 	}
 
 	// Load and init the controller classes
@@ -30,8 +29,8 @@ public class ItemMaster {
 		int j = 0;
 		Transform tf = ObjectLoader.findTransform("Game/Items");
 		foreach (Transform child in tf) {
-			ItemControl icon = child.GetComponent<ItemControl>();
-			if (icon != null) { icon.init(j++); items.Add(icon); }
+			ItemControl item = child.GetComponent<ItemControl>();
+			if (item != null) { item.init(j++); items.Add(item); }
 		}
 	}
 

@@ -18,10 +18,9 @@ public class MissionMaster {
 	}
 
 	public static MissionControl missionControl(MissionType t) {
-		int  i = (int)t;
 		// The enum value is the list position, so MissionType order must follow the children under
 		// Game/Missions.
-		return missions[i];
+		return missions[(int)t];
 	}
 
 	// Load and init the controller classes

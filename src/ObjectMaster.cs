@@ -187,8 +187,7 @@ public class ObjectSelector {
     private ObjectInfo getObjectInfo(Collider c) {
 		GameObject go = c.gameObject;
 		// Searches the collider's object and then its parents.
-		ObjectInfo oi = go.GetComponentInParent<ObjectInfo>();
-		return oi;
+		return go.GetComponentInParent<ObjectInfo>();
 	} 
 
     private void delog(int m) {  // For debugging when needed

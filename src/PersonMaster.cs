@@ -12,18 +12,18 @@ public class PersonMaster {
 	/// <summary>
 	/// Only setAimPerson changes this, so it is null until that is called.
 	/// </summary>
-	private static PersonControl pcon;
+	private static PersonControl aimPerson;
 
 	public static void init() {
 		inloadPersons();
 	}
 
 	public static PersonControl getAimPerson() {
-		return pcon;
+		return aimPerson;
 	}
 
 	public static void setAimPerson(PersonControl pc) {
-		pcon = pc;
+		aimPerson = pc;
 	}
 
 	// Load and init the controller classes of all Person-GameObjects
@@ -32,7 +32,6 @@ public class PersonMaster {
 		int j = 0;
 		Transform tf = ObjectLoader.findTransform("Game/Persons");
 		foreach (Transform child in tf) {
-			// This local shadows the static field, so loading never changes the aim person.
 			PersonControl pcon = child.GetComponent<PersonControl>();
 			if (pcon != null) { pcon.init(j++); pcons.Add(pcon); }
 		}

@@ -51,11 +51,11 @@ public class ShellMaster : MonoBehaviour {
 		if (shell != null) {
 			shell.init(i);
 			shells.Add(shell);
-			string n0 = shell.name;
+			string shellName = shell.name;
 			// getShell indexes by enum value, so each shell name must equal its ShellType name. A
 			// mismatch is only logged.
-			string n1 = System.Enum.GetName(typeof(ShellType), i);
-			if (n0 != n1) { Debug.LogError("ShellMaster: Differing Names (shell, shellType): " + n0 + ", " + n1); }
+			string typeName = System.Enum.GetName(typeof(ShellType), i);
+			if (shellName != typeName) { Debug.LogError("ShellMaster: Differing Names (shell, shellType): " + shellName + ", " + typeName); }
 		}
 	}
 }

@@ -110,7 +110,7 @@ namespace TCar
 		{
 			// Does nothing if a pause is already under way, so repeated calls don't restart the
 			// fade.
-			if(isPausing() == false) {
+			if(!isPausing()) {
 				setState( SimState.isCooling1 );				
 			}
 		}
@@ -119,7 +119,7 @@ namespace TCar
 		public static void
 		triggerStateResume()
 		{
-			if(isResuming() == false) {
+			if(!isResuming()) {
 				setState( SimState.isHeating );			
 			}
 		}

@@ -4,7 +4,7 @@ namespace TCar
 {
 	/// <summary>
 	/// Plays sound effects through SoundControl. With several sounds one is picked at random.
-	/// The trailing float x is the random pitch spread in percent: 5 lets each play vary the
+	/// The trailing float spread is the random pitch spread in percent: 5 lets each play vary the
 	/// pitch by up to 5 % either way, so repeated sounds do not sound alike.
 	/// </summary>
 	public static class Sounds
@@ -27,33 +27,33 @@ namespace TCar
 		
 		
 		public static void
-		play(Sound s, float volume, float pitch, float x)
+		play(Sound s, float volume, float pitch, float spread)
 		{
 			if(GameSetup.Audio.disabled)
 				return;
 			
-			con.play(s, volume, pitch * (1f + Random.Range(-x, x) * 0.01f));
+			con.play(s, volume, pitch * (1f + Random.Range(-spread, spread) * 0.01f));
 		}
 		
 		
 		public static void
-		play(Sound a, Sound b, float volume, float x)
+		play(Sound a, Sound b, float volume, float spread)
 		{
-			play(new Sound[] { a, b }, volume, 1f, x);
+			play(new Sound[] { a, b }, volume, 1f, spread);
 		}
 		
 		
 		public static void
-		play(Sound a, Sound b, Sound c, Sound d, float volume, float x)
+		play(Sound a, Sound b, Sound c, Sound d, float volume, float spread)
 		{
-			play(new Sound[] { a, b, c, d }, volume, 1f, x);
+			play(new Sound[] { a, b, c, d }, volume, 1f, spread);
 		}
 		
 		
 		public static void
-		play(Sound[] choices, float volume, float pitch, float x)
+		play(Sound[] choices, float volume, float pitch, float spread)
 		{
-			play(choices[Random.Range(0, choices.Length)], volume, pitch, x);
+			play(choices[Random.Range(0, choices.Length)], volume, pitch, spread);
 		}
 	}
 }

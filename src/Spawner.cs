@@ -104,7 +104,7 @@ namespace TCar
         public bool spawnBeat()
         {
             // A beat is due once dtime seconds have passed since the last one.
-            bool beat = (Timing.ctime - ctime >= dtime) ? true : false;
+            bool beat = Timing.ctime - ctime >= dtime;
             ctime     = (beat) ? Timing.ctime : ctime;
             return beat;
         }
@@ -311,9 +311,7 @@ namespace TCar
             if (style == SpawnStyle.Rotary)
                 ang = index*Mathf.PI*2/total;
             // calculate horizontal velocity vector by angle and scale
-            Vector3 v = new Vector3(Mathf.Cos(ang)*radius, 1, Mathf.Sin(ang)*radius).normalized * scale;
-            // done:
-            return v;
+            return new Vector3(Mathf.Cos(ang)*radius, 1, Mathf.Sin(ang)*radius).normalized * scale;
         }
     }
 }
