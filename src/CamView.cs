@@ -124,8 +124,8 @@ namespace TCar
 		/// </summary>
 		private void setSphere(int value, int delta)
 		{
-			int num = 3;
-			this.sphere = ((delta != 0) ? ((this.sphere + delta) % num) : (value % num));
+			int count = 3;
+			this.sphere = ((delta != 0) ? ((this.sphere + delta) % count) : (value % count));
 			if (this.sphere == 0)
 			{
 				this.angle = this.angle0;
@@ -137,20 +137,20 @@ namespace TCar
 		/// </summary>
 		private void setAngle(int value, int delta)
 		{
-			int num = 0;
+			int count = 0;
 			if (this.sphere == 0)
 			{
-				num = 5;
+				count = 5;
 			}
 			if (this.sphere == 1)
 			{
-				num = 9;
+				count = 9;
 			}
 			if (this.sphere == 2)
 			{
-				num = 9;
+				count = 9;
 			}
-			this.angle = ((delta != 0) ? ((this.angle + delta) % num) : (value % num));
+			this.angle = ((delta != 0) ? ((this.angle + delta) % count) : (value % count));
 			if (this.sphere == 0)
 			{
 				this.angle0 = this.angle;

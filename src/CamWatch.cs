@@ -21,11 +21,11 @@ namespace TCar
 
 		public float speed;
 
-		private CameraControl cc;
+		private CameraControl camCon;
 
-		public void init(CameraControl cc)
+		public void init(CameraControl camCon)
 		{
-			this.cc = cc;
+			this.camCon = camCon;
 			// Fills CamView.Names; viewName depends on this running first.
 			CamView.init();
 			this.view1 = new CamView(1, 0);
@@ -45,13 +45,13 @@ namespace TCar
 
 		public void lookBackView()
 		{
-			bool flag = this.viewInside();
-			if (flag & this.view1.index != CamView.InBack)
+			bool inside = this.viewInside();
+			if (inside & this.view1.index != CamView.InBack)
 			{
 				// apply is 0 so view2 keeps the player's chosen view for restoreView.
 				this.setView(this.viewInBack, 0, true);
 			}
-			if (!flag & this.view1.index != CamView.ExFront1)
+			if (!inside & this.view1.index != CamView.ExFront1)
 			{
 				this.setView(this.viewExFront1, 0, true);
 			}
@@ -69,32 +69,26 @@ namespace TCar
 		public void lookView(int iSphere, int iAngle, bool show)
 		{
 			this.setViewOne(iSphere, iAngle);
-			this.setViewProfile(this.cc.target);
+			this.setViewProfile(this.camCon.target);
 			// Any view change resets the motion timers, so auto flip and restore wait their full
 			// delay again.
-			this.cc.target.timeFore = 0f;
-			this.cc.target.timeBack = 0f;
+			this.camCon.target.timeFore = 0f;
+			this.camCon.target.timeBack = 0f;
 			this.lookViewAdaptions();
 			if (show)
 			{
-				GuiMessager.setText(GTextArea.Header, 3f, string.Concat(new object[]
-				{
-					"View #",
-					this.view1.index,
-					"  ",
-					this.viewName()
-				}));
+				GuiMessager.setText(GTextArea.Header, 3f, "View #" + this.view1.index + "  " + this.viewName());
 			}
 		}
 
 		private void lookViewAdaptions()
 		{
 			// Inside views give all four car windows the bright material and turn sparks off.
-			Material material = (!this.viewInside()) ? this.cc.target.cc.window.normal.material : this.cc.target.cc.window.bright.material;
-			this.cc.target.cc.window.left.material = material;
-			this.cc.target.cc.window.right.material = material;
-			this.cc.target.cc.window.front.material = material;
-			this.cc.target.cc.window.back.material = material;
+			Material material = (!this.viewInside()) ? this.camCon.target.cc.window.normal.material : this.camCon.target.cc.window.bright.material;
+			this.camCon.target.cc.window.left.material = material;
+			this.camCon.target.cc.window.right.material = material;
+			this.camCon.target.cc.window.front.material = material;
+			this.camCon.target.cc.window.back.material = material;
 			SparkMaster.setSparking(!this.viewInside());
 		}
 
@@ -143,10 +137,10 @@ namespace TCar
 			float dist = radius + 0.75f;
 			float dist2 = target.radius + 2f;
 			float dist3 = dist2 + 1f;
-			float speed = 0f;
-			float speed2 = 2.4f;
-			float speed3 = 2.4f;
-			float speed4 = 3.2f;
+			float gap = 0f;
+			float centerGap = 2.4f;
+			float centerSpeed = 2.4f;
+			float followSpeed = 3.2f;
 			Vector3 lookFore = target.cc.points.lookFore1;
 			Vector3 lookFore2 = target.cc.points.lookFore2;
 			Vector3 lookBack = target.cc.points.lookBack;
@@ -154,75 +148,75 @@ namespace TCar
 			Vector3 lookRight = target.cc.points.lookRight;
 			if (index == CamView.ExCenter1)
 			{
-				this.setVP(0f, 0f, 0f, speed2, speed3);
+				this.setVP(0f, 0f, 0f, centerGap, centerSpeed);
 			}
 			if (index == CamView.ExRearLeft1)
 			{
-				this.setVP(-radius, 0f, -radius, speed, speed4);
+				this.setVP(-radius, 0f, -radius, gap, followSpeed);
 			}
 			if (index == CamView.ExRear1)
 			{
-				this.setVP(0f, 0f, -radius, speed, speed4);
+				this.setVP(0f, 0f, -radius, gap, followSpeed);
 			}
 			if (index == CamView.ExRearRight1)
 			{
-				this.setVP(radius, 0f, -radius, speed, speed4);
+				this.setVP(radius, 0f, -radius, gap, followSpeed);
 			}
 			if (index == CamView.ExRight1)
 			{
-				this.setVP(radius, 0f, 0f, speed, speed4);
+				this.setVP(radius, 0f, 0f, gap, followSpeed);
 			}
 			if (index == CamView.ExFrontRight1)
 			{
-				this.setVP(radius, 0f, radius, speed, speed4);
+				this.setVP(radius, 0f, radius, gap, followSpeed);
 			}
 			if (index == CamView.ExFront1)
 			{
-				this.setVP(0f, 0f, dist, speed, speed4);
+				this.setVP(0f, 0f, dist, gap, followSpeed);
 			}
 			if (index == CamView.ExFrontLeft1)
 			{
-				this.setVP(-radius, 0f, radius, speed, speed4);
+				this.setVP(-radius, 0f, radius, gap, followSpeed);
 			}
 			if (index == CamView.ExLeft1)
 			{
-				this.setVP(-radius, 0f, 0f, speed, speed4);
+				this.setVP(-radius, 0f, 0f, gap, followSpeed);
 			}
 			if (index == CamView.ExCenter2)
 			{
-				this.setVP(0f, 0f, 0f, speed2, speed3);
+				this.setVP(0f, 0f, 0f, centerGap, centerSpeed);
 			}
 			if (index == CamView.ExRearLeft2)
 			{
-				this.setVP(-dist2, 0f, -dist2, speed, speed4);
+				this.setVP(-dist2, 0f, -dist2, gap, followSpeed);
 			}
 			if (index == CamView.ExRear2)
 			{
-				this.setVP(0f, 0f, -dist2, speed, speed4);
+				this.setVP(0f, 0f, -dist2, gap, followSpeed);
 			}
 			if (index == CamView.ExRearRight2)
 			{
-				this.setVP(dist2, 0f, -dist2, speed, speed4);
+				this.setVP(dist2, 0f, -dist2, gap, followSpeed);
 			}
 			if (index == CamView.ExRight2)
 			{
-				this.setVP(dist2, 0f, 0f, speed, speed4);
+				this.setVP(dist2, 0f, 0f, gap, followSpeed);
 			}
 			if (index == CamView.ExFrontRight2)
 			{
-				this.setVP(dist2, 0f, dist2, speed, speed4);
+				this.setVP(dist2, 0f, dist2, gap, followSpeed);
 			}
 			if (index == CamView.ExFront2)
 			{
-				this.setVP(0f, 0f, dist3, speed, speed4);
+				this.setVP(0f, 0f, dist3, gap, followSpeed);
 			}
 			if (index == CamView.ExFrontLeft2)
 			{
-				this.setVP(-dist2, 0f, dist2, speed, speed4);
+				this.setVP(-dist2, 0f, dist2, gap, followSpeed);
 			}
 			if (index == CamView.ExLeft2)
 			{
-				this.setVP(-dist2, 0f, 0f, speed, speed4);
+				this.setVP(-dist2, 0f, 0f, gap, followSpeed);
 			}
 			if (index == CamView.InFore1)
 			{

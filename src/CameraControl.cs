@@ -61,17 +61,17 @@ namespace TCar
 		{
 			// Each call records t1, so the hold test below fires only on the first frame the held
 			// time crosses delta, not every frame after.
-			float num = Timing.ctime;
+			float now = Timing.ctime;
 			if (keyV.down)
 			{
-				this.key.down.t0 = num;
-				this.key.hold.t0 = num;
+				this.key.down.t0 = now;
+				this.key.hold.t0 = now;
 			}
 			if (keyV.hold)
 			{
 				// Non-short-circuit '&' evaluates both sides; the result equals '&&' here since
 				// neither side has effects.
-				if (this.key.hold.t1 - this.key.hold.t0 < this.key.hold.delta & num - this.key.hold.t0 >= this.key.hold.delta)
+				if (this.key.hold.t1 - this.key.hold.t0 < this.key.hold.delta & now - this.key.hold.t0 >= this.key.hold.delta)
 				{
 					this.watch.jumpView();
 					this.watch.setView(this.watch.view1, 1, true);
@@ -81,52 +81,52 @@ namespace TCar
 			{
 				// While the key is up, t0 tracks the current time so a later hold starts counting
 				// from its own press.
-				this.key.hold.t0 = num;
+				this.key.hold.t0 = now;
 			}
 			// Release of a short press rotates within the sphere; a long press already jumped
 			// sphere, and its release is too late to count as a tap.
-			if (keyV.up && num - this.key.down.t0 < this.key.down.delta)
+			if (keyV.up && now - this.key.down.t0 < this.key.down.delta)
 			{
 				this.watch.rotateView();
 				this.watch.setView(this.watch.view1, 1, true);
 			}
-			this.key.down.t1 = num;
-			this.key.hold.t1 = num;
+			this.key.down.t1 = now;
+			this.key.hold.t1 = now;
 		}
 
 		public void updateFrame()
 		{
 			// The first frame uses zero dt so the camera does not lurch from its scene position
 			// before a real frame time exists.
-			float num = (!this.first) ? Timing.dtime : 0f;
+			float dt = (!this.first) ? Timing.dtime : 0f;
 			this.first = false;
-			this.followCarSmooth(num);
+			this.followCarSmooth(dt);
 			this.decorator.updateFrame(this.mainCam);
 		}
 
 		public void setTarget(Car car, float radius)
 		{
-			Transform transform = this.mainCam.transform;
-			Transform transform2 = car.cc.gob.transform;
+			Transform camTf = this.mainCam.transform;
+			Transform carTf = car.cc.gob.transform;
 			this.target.cc = car.cc;
-			this.target.transform = transform2;
+			this.target.transform = carTf;
 			this.target.radius = radius;
 			this.watch.setView(this.watch.view1, 1, false);
 			this.rotSpeed = 0f;
 			// Baseline angle to the car, used in followCarSmooth as the divisor of the current
 			// angle.
-			this.rotAngle = Vector3.Angle(transform.forward, transform2.position - transform.position);
+			this.rotAngle = Vector3.Angle(camTf.forward, carTf.position - camTf.position);
 			this.movSpeed = 0f;
 		}
 
 		public void updateTargetSpeed(Car myCar)
 		{
-			float num = Timing.dtime;
+			float dt = Timing.dtime;
 			float speed = myCar.cc.motion.fore.speed;
 			if (speed > 0f)
 			{
 				this.target.timeBack = 0f;
-				this.target.timeFore += num;
+				this.target.timeFore += dt;
 				if (this.target.timeFore > 0.8f)
 				{
 					this.watch.restoreView();
@@ -136,7 +136,7 @@ namespace TCar
 			if (this.viewAutoFlip && speed < 0f)
 			{
 				this.target.timeFore = 0f;
-				this.target.timeBack += num;
+				this.target.timeBack += dt;
 				if (this.target.timeBack > 0.4f)
 				{
 					this.watch.lookBackView();
@@ -146,47 +146,45 @@ namespace TCar
 
 		private Vector3 getRotateToPoint()
 		{
-			Vector3 vector = this.target.transform.position + Vector3.up * 0.6f;
-			return vector;
+			return this.target.transform.position + Vector3.up * 0.6f;
 		}
 
 		private Vector3 getMoveToPoint()
 		{
-			Transform transform = this.target.transform;
+			Transform carTf = this.target.transform;
 			Vector3 offset = this.watch.offset;
 			// Offset is in the car's local axes, so the point turns with the car.
-			Vector3 vector = transform.position + transform.right * offset.x + transform.up * offset.y + transform.forward * offset.z;
-			return vector;
+			return carTf.position + carTf.right * offset.x + carTf.up * offset.y + carTf.forward * offset.z;
 		}
 
 		private void followCarSmooth(float dt)
 		{
-			Vector3 vector = this.mainCam.transform.position;
+			Vector3 pos = this.mainCam.transform.position;
 			Vector3 moveToPoint = this.getMoveToPoint();
 			Vector3 rotateToPoint = this.getRotateToPoint();
-			Vector3 vector2 = moveToPoint - vector;
-			Vector3 normalized = vector2.normalized;
-			float magnitude = vector2.magnitude;
-			bool flag = this.watch.viewInside();
+			Vector3 toPoint = moveToPoint - pos;
+			Vector3 normalized = toPoint.normalized;
+			float magnitude = toPoint.magnitude;
+			bool inside = this.watch.viewInside();
 			// Moves toward the target by the gap beyond watch.distance, scaled by speed; e.g. a
 			// gap of 5, distance 2, speed 3.2, dt 0.02 moves 0.192 units.
-			vector += normalized * (magnitude - this.watch.distance) * dt * this.watch.speed;
+			pos += normalized * (magnitude - this.watch.distance) * dt * this.watch.speed;
 			// Keeps the camera at least 1 above the car and 0.5 above any structure below it.
-			float y = Mathf.Max(this.target.transform.position.y + 1f, this.getTerrainHeight(vector) + 0.5f);
-			vector.y = Mathf.Max(vector.y, y);
+			float y = Mathf.Max(this.target.transform.position.y + 1f, this.getTerrainHeight(pos) + 0.5f);
+			pos.y = Mathf.Max(pos.y, y);
 			// Inside views snap straight to the cockpit point with no smoothing.
-			this.mainCam.transform.position = ((!flag) ? vector : moveToPoint);
-			float current = Vector3.Angle(this.mainCam.transform.forward, rotateToPoint - vector);
+			this.mainCam.transform.position = ((!inside) ? pos : moveToPoint);
+			float angle = Vector3.Angle(this.mainCam.transform.forward, rotateToPoint - pos);
 			// Both angles are non-negative, so this holds unless the ratio is NaN; rotSpeed then
 			// ramps 0.001 per frame up to 0.05.
-			if (current / this.rotAngle >= 0f)
+			if (angle / this.rotAngle >= 0f)
 			{
 				this.rotSpeed = Mathf.Clamp(this.rotSpeed + 0.001f, 0f, 0.05f);
 			}
-			Quaternion b = Quaternion.LookRotation(rotateToPoint - vector);
-			if (!flag)
+			Quaternion look = Quaternion.LookRotation(rotateToPoint - pos);
+			if (!inside)
 			{
-				this.mainCam.transform.rotation = Quaternion.Slerp(this.mainCam.transform.rotation, b, this.rotSpeed);
+				this.mainCam.transform.rotation = Quaternion.Slerp(this.mainCam.transform.rotation, look, this.rotSpeed);
 			}
 			else
 			{
@@ -213,12 +211,11 @@ namespace TCar
 		private float getTerrainHeight(Vector3 pos)
 		{
 			Ray ray = new Ray(pos, Vector3.down);
-			RaycastHit raycastHit = default(RaycastHit);
+			RaycastHit hit;
 			// Probes only 4 units down; with no hit the ground counts as height 0.
-			bool flag = Physics.Raycast(ray, out raycastHit, 4f, LayerMasks.anyStructure);
-			if (flag)
+			if (Physics.Raycast(ray, out hit, 4f, LayerMasks.anyStructure))
 			{
-				return raycastHit.point.y;
+				return hit.point.y;
 			}
 			return 0f;
 		}

@@ -132,16 +132,16 @@ public class CarActions {
        bool p = true;
 
        // Keypad and arrow keys are merged, so either one steers.
-       if((Input.GetKey(KeyCode.Keypad8) | Input.GetKey(KeyCode.UpArrow)))
+       if(Input.GetKey(KeyCode.Keypad8) | Input.GetKey(KeyCode.UpArrow))
           arrowU.down |= p;
 
-       if((Input.GetKey(KeyCode.Keypad5) | Input.GetKey(KeyCode.DownArrow)))
+       if(Input.GetKey(KeyCode.Keypad5) | Input.GetKey(KeyCode.DownArrow))
           arrowD.down |= p;
 
-       if((Input.GetKey(KeyCode.Keypad4) | Input.GetKey(KeyCode.LeftArrow)))
+       if(Input.GetKey(KeyCode.Keypad4) | Input.GetKey(KeyCode.LeftArrow))
           arrowL.down |= p;
 
-       if((Input.GetKey(KeyCode.Keypad6) | Input.GetKey(KeyCode.RightArrow)))
+       if(Input.GetKey(KeyCode.Keypad6) | Input.GetKey(KeyCode.RightArrow))
           arrowR.down |= p;
 
        // Keyboard

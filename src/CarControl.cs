@@ -575,13 +575,13 @@ namespace TCar
 			// Sound fades linearly over range.y beyond range.x. Example: range (1, 12), distance 7
 			// gives 6 / 12 = 0.5, so level 0.5. setSounds is called only when the level crosses
 			// zero, not every frame.
-			float halfOut = Mathf.Clamp(camDist - sound.range.x, 0, sound.range.y) / sound.range.y;
-			sound.level = 1f - halfOut;
+			float fadeOut = Mathf.Clamp(camDist - sound.range.x, 0, sound.range.y) / sound.range.y;
+			sound.level = 1f - fadeOut;
 			smoke.isOn = camDist < smoke.range.y;
 			int deviceTransition = ((sound.level > 0f) & !sound.isOn ? +1 : 0) + ((sound.level <= 0f) & sound.isOn ? -1 : 0);
 			if (deviceTransition != 0)
 			{
-				sound.isOn = (deviceTransition > 0) ? true : false;
+				sound.isOn = deviceTransition > 0;
 				getAutoEngine().setSounds(sound.isOn);
 			}
 		}
@@ -694,24 +694,24 @@ namespace TCar
 			if (mq != null)
 			{
 				Vector3 left  = ahead - car.right * 1.25f;
-				Vector3 midle = ahead;
+				Vector3 middle = ahead;
 				Vector3 right = ahead + car.right * 1.25f;
 				Vector3 dists = Vector3.zero;
-				Vector3 mydis = new Vector3(1000f, 1000f, 1000f);
+				Vector3 nearest = new Vector3(1000f, 1000f, 1000f);
 
 				roads.left = null;
 				roads.right = null;
 
 				for (int i = 0; i < mq.roads.Count; i++)
 				{
-					GameObject road = mq.roads[i] as GameObject;
+					GameObject road = mq.roads[i];
 					dists.x = Vector3.Distance(left, road.transform.position);
-					dists.y = Vector3.Distance(midle, road.transform.position);
+					dists.y = Vector3.Distance(middle, road.transform.position);
 					dists.z = Vector3.Distance(right, road.transform.position);
 
-					if (dists.x < mydis.x) { mydis.x = dists.x;  roads.left = road; }
-					if (dists.y < mydis.y) { mydis.y = dists.y;  roads.middle = road; }
-					if (dists.z < mydis.z) { mydis.z = dists.z;  roads.right = road; }
+					if (dists.x < nearest.x) { nearest.x = dists.x;  roads.left = road; }
+					if (dists.y < nearest.y) { nearest.y = dists.y;  roads.middle = road; }
+					if (dists.z < nearest.z) { nearest.z = dists.z;  roads.right = road; }
 				}
 			}
 		}
@@ -888,7 +888,7 @@ namespace TCar
 				goal.drift.sum = 0f;
 				goal.drift.count = 0f;
 
-				curving.x = Mathf.Round(goal.drift.avg1 * 1.000f * 1000f);
+				curving.x = Mathf.Round(goal.drift.avg1 * 1000f);
 				curving.y = Mathf.Round((goal.drift.avg1 - goal.drift.avg0) * 1000f);
 				float absCurv = Mathf.Abs(curving.y);
 
